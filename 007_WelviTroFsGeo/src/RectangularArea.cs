@@ -125,6 +125,15 @@ namespace WelviTro.FsGeo
             _south = lat - height / 2;
         }
 
+
+        /// <summary>
+        /// Creates a point-sized rectangularArea at the given Geopoint.
+        /// </summary>
+        public RectangularArea(Geopoint point)
+            : this(point, 0, 0)
+        {
+        }
+
         #endregion
 
         // Methoden
