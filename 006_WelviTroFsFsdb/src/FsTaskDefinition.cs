@@ -32,6 +32,7 @@ namespace WelviTro.FsFsdb
         private List<Geopoint> _rgps;	//path around the tunrpoint cylinders
         private List<Geopoint> _ssgps;	//path around the tunrpoint cylinders for speed section only
         private Geopoint _heading_point;
+        private bool _ground_start;
         protected Geopoint[] _goal_line = null; //calculated when the last point on the route is guaranteed.
         private bool _goal_is_line;
         private TimeSpan _max_time_en_route = new TimeSpan(0, 0, 0); //time allowed to complete route after tp'max_time_en_route_from_tp_no' was left
@@ -234,6 +235,20 @@ namespace WelviTro.FsFsdb
             // The comparison ignores case. Any value other than LINE, including a missing
             // attribute, leaves the goal as a cylinder.
             _goal_is_line = goal_type == "LINE";
+            Util.ParseBool(xe_FsTaskDefinition.GetAttribute("groundstart"), out _ground_start);
+            // read the heading point of an open distance task (optional)
+            XmlElement xe_hp = xe_FsTaskDefinition.SelectSingleNode("FsHeadingpoint") as XmlElement;
+            if (xe_hp != null)
+            {
+                try
+                {
+                    _heading_point = GeoUtil.ParseCoo(xe_hp.GetAttribute("lon"), xe_hp.GetAttribute("lat"), xe_hp.GetAttribute("utm_zone"), xe_hp.GetAttribute("altitude"));
+                }
+                catch (ApplicationException)
+                {
+                    _parse_errors.Add(String.Format("Failed parsing heading point: '{0}'", xe_hp.OuterXml));
+                }
+            }
             //
             // read leading time ratio settings (optional)
             //
@@ -332,15 +347,13 @@ namespace WelviTro.FsFsdb
                     // _launch_to_ess_distance keeps the value just computed.
                     return;
                 }
-                // else uses the route from launch to ess, minus the legs before the start of speed section
+                // else uses the route from launch to ess, minus the route before the start of speed section
                 sr2.CalculateLegDistances(1);
-                double legsum = 0;
-                // Subtract the legs before the speed section. Example: ss = 3 with legs of 4000 m
-                // and 6000 m at LegDistances[1] and [2], and a launch-to-ESS distance of 30000 m,
-                // gives a speed section of 20000 m.
-                for (int i = 1; i < this._ss_tp_no; i++)
-                    legsum += sr2.LegDistances[i];
-                _speedsection_distance = _launch_to_ess_distance - legsum;
+                // LegDistances are running totals: LegDistances[k] is the route from launch to
+                // turnpoint index k. Example: ss = 3 with legs of 4000 m and 6000 m, so
+                // LegDistances[2] = 10000 m, and a launch-to-ESS distance of 30000 m, gives a
+                // speed section of 20000 m.
+                _speedsection_distance = _launch_to_ess_distance - sr2.LegDistances[this._ss_tp_no - 1];
             }
         }
 
@@ -441,6 +454,7 @@ namespace WelviTro.FsFsdb
         public TaskType TypeOfTask { get { return _task_type; } }
         public Geopoint[] GoalLine { get { return _goal_line; } }
         public Geopoint HeadingPoint { get { return _heading_point; } }
+        public bool Ground_start { get { return _ground_start; } }
         public List<Time> StartGates { get { return _start_gates; } }
         public Time TaskOpen
         {

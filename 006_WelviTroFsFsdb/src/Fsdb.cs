@@ -1637,7 +1637,7 @@ namespace WelviTro.FsFsdb
 			XmlElement xe = XE_FsCompetition();
 
 			string xp = String.Format("FsScoreFormula");
-			string xp2 = String.Format("/FsTasks/FsTask/FsScoreFormula");
+			string xp2 = String.Format("FsTasks/FsTask/FsScoreFormula");
 			
 			string scoreformula_id = "";
 			
