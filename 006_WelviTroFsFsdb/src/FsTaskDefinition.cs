@@ -18,6 +18,7 @@ namespace WelviTro.FsFsdb
         {
             Race,
             TimeTrial,
+            Open,
         }
         private List<Turnpoint> _turnpoints;	//the turnpoints ( each turnpoint has a Geopoint and radius)
         private int _ss_tp_no; //turnpoint number of the start of speed section
@@ -192,7 +193,8 @@ namespace WelviTro.FsFsdb
                     _parse_errors.Add(String.Format("Found no valid startgates. Task type set to Time Trial."));
                     race_started = false;
                 }
-                _task_type = race_started ? TaskType.Race : TaskType.TimeTrial;
+                // Without ss and es the task is an open distance task.
+                _task_type = race_started ? TaskType.Race : (_ss_tp_no == 0 && _es_tp_no == 0 ? TaskType.Open : TaskType.TimeTrial);
             }
 
             // read time for task in seconds

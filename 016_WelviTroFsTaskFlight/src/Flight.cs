@@ -520,15 +520,20 @@ namespace WelviTro.FsTaskFlight
 						cr.Tracklog_to_idx = 0;
 						cr.From = new FsGeo.Geopoint(_task_definition.Turnpoints[0].Geopoint.Deg_lon, _task_definition.Turnpoints[0].Geopoint.Deg_lat, 0, new QuaraVo.Time(cr.Time.Utc_time), "", "");
 						cr.To = cr.From;
-						cr.CrossingPoint = _task_definition.Turnpoints[0].Geopoint;
+						// A copy of the first turnpoint's point, so that the time set on it stays with
+						// this pilot's crossing and the task definition, shared by all pilots, is not
+						// changed.
+						FsGeo.Geopoint tp0_gp = _task_definition.Turnpoints[0].Geopoint;
+						cr.CrossingPoint = new FsGeo.Geopoint(tp0_gp.Deg_lon, tp0_gp.Deg_lat, tp0_gp.GpsAltitude, null, tp0_gp.Name, tp0_gp.Description);
 						if (cr.CrossingPoint != null) 
 						{
 							cr.CrossingPoint.Time = cr.Time;							
 							if (jump_the_gun_max > 0)
 							{
-								// AddSeconds returns a new DateTime, and the result here is not
-								// assigned, so CrossingPoint.Time stays equal to cr.Time.
-								cr.CrossingPoint.Time.Utc_time.AddSeconds (-jump_the_gun_max);
+								// The crossing point gets its own time, jump_the_gun_max seconds
+								// before cr.Time.
+								cr.CrossingPoint.Time = new QuaraVo.Time(cr.Time.Utc_time.AddSeconds(-jump_the_gun_max));
+								cr.CrossingPoint.Time.Utc_offset = cr.Time.Utc_offset;
 							}
 						}
 
@@ -615,25 +620,25 @@ namespace WelviTro.FsTaskFlight
 								// exactly on the cone.
 								if (_sfg.Use_GPS_alt)
 								{
-									p0_start_glide = dist_p0_to_tp  / (p0.GPSAltitude - (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));
-									p1_start_glide = dist_p1_to_tp / (p1.GPSAltitude - (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));
+									p0_start_glide = dist_p0_to_tp  / (p0.GpsAltitude - (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));
+									p1_start_glide = dist_p1_to_tp / (p1.GpsAltitude - (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));
 								}
 								else if (_sfg.Use_QNH_alt)
 								{
-									float alt0 = p0.GetQNHAltitude((float)this._sfg.QNH_setting);
-									float alt1 = p1.GetQNHAltitude((float)this._sfg.QNH_setting);
-									p0_start_glide = dist_p0_to_tp  / (alt0 - (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));
-									p1_start_glide = dist_p1_to_tp / (alt1 - (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));								
+									float alt0 = Geopoint.CalculateQnhAltitude(p0.Pressure, (float)this._sfg.QNH_setting);
+									float alt1 = Geopoint.CalculateQnhAltitude(p1.Pressure, (float)this._sfg.QNH_setting);
+									p0_start_glide = dist_p0_to_tp  / (alt0 - (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));
+									p1_start_glide = dist_p1_to_tp / (alt1 - (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));								
 								}
 								else if (_sfg.Use_True_alt)
 								{
-									p0_start_glide = dist_p0_to_tp / (p0.TrueAltitude - (float)(tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));
-									p1_start_glide = dist_p1_to_tp / (p1.TrueAltitude - (float)(tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));									
+									p0_start_glide = dist_p0_to_tp / (p0.TrueAltitude - (float)(tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));
+									p1_start_glide = dist_p1_to_tp / (p1.TrueAltitude - (float)(tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));									
 								}
 								else
 								{
-									p0_start_glide = dist_p0_to_tp / (p0.Altitude - (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));
-									p1_start_glide = dist_p1_to_tp / (p1.Altitude - (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio));										
+									p0_start_glide = dist_p0_to_tp / (p0.GpsAltitude - (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));
+									p1_start_glide = dist_p1_to_tp / (p1.GpsAltitude - (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio));										
 								}
 							
 								// p1 is inside the cone when its ratio is between 0 and the cone
@@ -707,16 +712,16 @@ namespace WelviTro.FsTaskFlight
 			result.From = p0;
 			result.To   = p1;
 			
-			int alt_above_ess = (int) (tp.Geopoint.Altitude - tp.Radius / this._sfg.ESS_incline_ratio);
+			int alt_above_ess = (int) (tp.Geopoint.GpsAltitude - tp.Radius / this._sfg.ESS_incline_ratio);
 			float p0_alt,p1_alt;
 			if (_sfg.Use_GPS_alt) 
 			{
-				p0_alt = p0.GPSAltitude; p1_alt = p1.GPSAltitude;
+				p0_alt = p0.GpsAltitude; p1_alt = p1.GpsAltitude;
 			}
 			else if (_sfg.Use_QNH_alt) 
 			{
-				p0_alt = p0.GetQNHAltitude((float)this._sfg.QNH_setting);
-				p1_alt = p1.GetQNHAltitude((float)this._sfg.QNH_setting);
+				p0_alt = Geopoint.CalculateQnhAltitude(p0.Pressure, (float)this._sfg.QNH_setting);
+				p1_alt = Geopoint.CalculateQnhAltitude(p1.Pressure, (float)this._sfg.QNH_setting);
 			}
 			else if (_sfg.Use_True_alt) 
 			{
@@ -724,7 +729,7 @@ namespace WelviTro.FsTaskFlight
 			}
 			else 
 			{
-				p0_alt = p0.Altitude; p1_alt = p1.Altitude;
+				p0_alt = p0.GpsAltitude; p1_alt = p1.GpsAltitude;
 			}
 
 			double alt_bel_ess = ess_incline_ratio * (p1_alt - alt_above_ess);
@@ -751,8 +756,8 @@ namespace WelviTro.FsTaskFlight
 			// example, 0.25 on a 4 s segment gives 1 s before p1.
 			DateTime cross_utc_time = p1.Time.Utc_time - System.TimeSpan.FromTicks((long) (rel_time * (p1.Time.Utc_time - p0.Time.Utc_time).Ticks));
 
-			result.CrossingPoint = FsGeo.GeoUtil.WptShortcut(p0, tp.Geopoint, p1, alt_bel_ess);
-			result.CrossingPoint.Altitude = (short) ess_alt;
+			result.CrossingPoint = FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p1, alt_bel_ess);
+			result.CrossingPoint.GpsAltitude = (short) ess_alt;
 			result.CrossingPoint.Time = new QuaraVo.Time(cross_utc_time);
 			result.CrossingPoint.Time.Utc_offset = tp.Open.Utc_offset;
 			result.Time = result.CrossingPoint.Time;
@@ -812,11 +817,11 @@ namespace WelviTro.FsTaskFlight
 						c.To = p1;
 						// WptShortcut can return null. It is retried with a degenerate segment at
 						// p0 and then at p1, and CrossingPoint may still end up null.
-						c.CrossingPoint = WelviTro.FsGeo.GeoUtil.WptShortcut(p0, tp.Geopoint, p1, tp.Radius);
+						c.CrossingPoint = WelviTro.FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p1, tp.Radius);
 						// floating point precision sometimes fails
-						if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.GeoUtil.WptShortcut(p0, tp.Geopoint, p0, tp.Radius);
+						if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p0, tp.Radius);
 						// And then handle last crossing points
-						if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.GeoUtil.WptShortcut(p1, tp.Geopoint, p1, tp.Radius);
+						if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p1, tp.Geopoint, p1, tp.Radius);
 						
 
 if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
@@ -854,11 +859,11 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 					c.Tracklog_to_idx = tracklog_point_idx;
 					c.From = p0;
 					c.To = p1;
-					c.CrossingPoint = WelviTro.FsGeo.GeoUtil.WptShortcut(p0, tp.Geopoint, p1, tp.Radius);
+					c.CrossingPoint = WelviTro.FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p1, tp.Radius);
 					// floating point precision sometimes fails
-					if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.GeoUtil.WptShortcut(p0, tp.Geopoint, p0, tp.Radius);
+					if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p0, tp.Radius);
 					// And then handle last crossing points
-					if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.GeoUtil.WptShortcut(p1, tp.Geopoint, p1, tp.Radius);
+					if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p1, tp.Geopoint, p1, tp.Radius);
 					if (c.CrossingPoint != null)  c.CrossingPoint.Time = c.Time;
 				}
 
@@ -881,7 +886,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 				deadline = _max_time_of_day.Utc_time;
 			}
 
-			if (_task_state != null && _task_state.StateOfTask == FsTaskState.TaskState.STOPPED_GLIDING_BEFORE_CLOSE)
+			if (_task_state != null && _task_state.StateOfTask == FsTaskState.TaskState.Stopped)
 			{
 				if (_task_definition.EsTpNo == 0 || tp_idx < _task_definition.EsTpNo) // Task Stop (Scottish)
 				{
@@ -922,7 +927,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 
 			// For a race with a ground start, turnpoint 1 is replaced by its earliest recorded
 			// crossing instead of the one the chain chose.
-			if (_task_definition.TypeOfTask == FsTaskDefinition.TaskType.RACE_IN_GOAL && _task_definition.Ground_start && c[0] != null)
+			if (_task_definition.TypeOfTask == FsTaskDefinition.TaskType.Race && _task_definition.Ground_start && c[0] != null)
 			{
 				c[0] = this._tps_crossings[0][0];
 			}
@@ -1133,20 +1138,20 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 				double bonus_dist;
 				if (sfg.Use_GPS_alt)
 				{
-					bonus_dist = (trp.GPSAltitude - gp.Altitude) * bonus_gr;
+					bonus_dist = (trp.GpsAltitude - gp.GpsAltitude) * bonus_gr;
 				}
 				else if (sfg.Use_QNH_alt)
 				{
-					float alt = trp.GetQNHAltitude((float)sfg.QNH_setting);
-					bonus_dist = (alt - gp.Altitude) * bonus_gr;
+					float alt = Geopoint.CalculateQnhAltitude(trp.Pressure, (float)sfg.QNH_setting);
+					bonus_dist = (alt - gp.GpsAltitude) * bonus_gr;
 				}
 				else if (sfg.Use_True_alt)
 				{
-					bonus_dist = (trp.TrueAltitude - gp.Altitude) * bonus_gr;
+					bonus_dist = (trp.TrueAltitude - gp.GpsAltitude) * bonus_gr;
 				}
 				else 
 				{
-					bonus_dist = (trp.Altitude - gp.Altitude) * bonus_gr;
+					bonus_dist = (trp.GpsAltitude - gp.GpsAltitude) * bonus_gr;
 				}
 
 				// Height above the goal altitude times the bonus glide ratio is subtracted, and
@@ -1206,7 +1211,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 			List<FsFsdb.Turnpoint> tps = _task_definition.Turnpoints;
 			int no_of_tps = tps.Count;
 			// Open-area tasks skip the crossings and use the largest point-to-point distance.
-			if (_task_definition.TypeOfTask == FsTaskDefinition.TaskType.OPEN_AREA) 
+			if (_task_definition.TypeOfTask == FsTaskDefinition.TaskType.Open) 
 			{
 				this._distance = OpenDistance();
 				this._last_track_point_distance = this._distance;
@@ -1252,7 +1257,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 				flown_distance = task_distance;
 				bonus_task_distance = task_distance;
 
-				if (_task_definition.TypeOfTask == FsTaskDefinition.TaskType.OPEN_AREA)
+				if (_task_definition.TypeOfTask == FsTaskDefinition.TaskType.Open)
 				{
 					FsGeo.Geopoint gp=null;
 					// special case for only to wpt and goal as the actual goal 
@@ -1300,11 +1305,11 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 							float alt;
 							if (_sfg.Use_GPS_alt)
 							{
-								alt = points[idx].GPSAltitude;
+								alt = points[idx].GpsAltitude;
 							}
 							else if (_sfg.Use_QNH_alt)
 							{
-								alt = points[idx].GetQNHAltitude((float)this._sfg.QNH_setting);
+								alt = Geopoint.CalculateQnhAltitude(points[idx].Pressure, (float)this._sfg.QNH_setting);
 							}
 							else if (_sfg.Use_True_alt)
 							{
@@ -1312,7 +1317,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 							}
 							else 
 							{
-								alt = points[idx].Altitude;
+								alt = points[idx].GpsAltitude;
 							}
 							dist_from_tp1 += (alt - _task_definition.GoalAltitude) * this._sfg.Bonus_GR;
 						
@@ -1348,11 +1353,11 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 							float alt;
 							if (_sfg.Use_GPS_alt)
 							{
-								alt = points[idx].GPSAltitude;
+								alt = points[idx].GpsAltitude;
 							}
 							else if (_sfg.Use_QNH_alt)
 							{
-								alt = points[idx].GetQNHAltitude((float)this._sfg.QNH_setting);
+								alt = Geopoint.CalculateQnhAltitude(points[idx].Pressure, (float)this._sfg.QNH_setting);
 							}
 							else if (_sfg.Use_True_alt)
 							{
@@ -1360,7 +1365,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 							}
 							else 
 							{
-								alt = points[idx].Altitude;
+								alt = points[idx].GpsAltitude;
 							}							
 							dist_from_tp1 += (alt - _task_definition.GoalAltitude) * this._sfg.Bonus_GR;
 						
@@ -1381,11 +1386,11 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 					float au;
 					if (_sfg.Use_GPS_alt)
 					{
-						au = task_last_track_point_gp.GPSAltitude;
+						au = task_last_track_point_gp.GpsAltitude;
 					}
 					else if (_sfg.Use_QNH_alt)
 					{
-						au = task_last_track_point_gp.GetQNHAltitude((float)this._sfg.QNH_setting);
+						au = Geopoint.CalculateQnhAltitude(task_last_track_point_gp.Pressure, (float)this._sfg.QNH_setting);
 					}
 					else if (_sfg.Use_True_alt)
 					{
@@ -1393,7 +1398,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 					}
 					else 
 					{
-						au = task_last_track_point_gp.Altitude;
+						au = task_last_track_point_gp.GpsAltitude;
 					}					
 					bonus_ltr_dist = ltr_dist + (au - _task_definition.GoalAltitude) * this._sfg.Bonus_GR;
 					#endregion
@@ -1506,11 +1511,11 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 							float su;
 							if (_sfg.Use_GPS_alt)
 							{
-								su = tr_point.GPSAltitude;
+								su = tr_point.GpsAltitude;
 							}
 							else if (_sfg.Use_QNH_alt)
 							{
-								su = tr_point.GetQNHAltitude((float)this._sfg.QNH_setting);
+								su = Geopoint.CalculateQnhAltitude(tr_point.Pressure, (float)this._sfg.QNH_setting);
 							}
 							else if (_sfg.Use_True_alt)
 							{
@@ -1518,7 +1523,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 							}
 							else 
 							{
-								su = tr_point.Altitude;
+								su = tr_point.GpsAltitude;
 							}
 							dist_old -= (su - _task_definition.GoalAltitude) * this._sfg.Bonus_GR;
 							bonus_ltr_task_short = dist_old;
@@ -1554,7 +1559,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 						}
 						task_last_track_point_gp = tr_point;
 						List<FsGeo.Geopoint> dummylist = null;
-						double dist_old = this._task_definition.GetShortestRoute(tr_point, p_idx, p_end_idx, out dummylist);
+						double dist_old = this._task_definition.GetShortestRoute(tr_point, p_idx, p_end_idx).Distance;
 						ltr_task_short = dist_old;
 						if (dist_old < task_short)
 						{
@@ -1566,11 +1571,11 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 						float st;
 						if (_sfg.Use_GPS_alt)
 						{
-							st = tr_point.GPSAltitude;
+							st = tr_point.GpsAltitude;
 						}
 						else if (_sfg.Use_QNH_alt)
 						{
-							st = tr_point.GetQNHAltitude((float)this._sfg.QNH_setting);
+							st = Geopoint.CalculateQnhAltitude(tr_point.Pressure, (float)this._sfg.QNH_setting);
 						}
 						else if (_sfg.Use_True_alt)
 						{
@@ -1578,7 +1583,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 						}
 						else 
 						{
-							st = tr_point.Altitude;
+							st = tr_point.GpsAltitude;
 						}
 						// The bonus remainder is lowered by height above goal times the bonus
 						// glide ratio, and can go below zero before clamping.
@@ -1739,7 +1744,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 			{
 				if (_crossings == null) return null;
 				FsGeo.Geopoint result = null;
-				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.OPEN_AREA)
+				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.Open)
 				{ 
 					int idx = _task_definition.SsTpNo - 1;
 					if (idx < _crossings.Length)
@@ -1760,7 +1765,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 			{
 				if (_crossings == null) return null;
 				FsGeo.Geopoint result = null;
-				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.OPEN_AREA)
+				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.Open)
 				{ 
 					int idx = _task_definition.EsTpNo - 1;
 					if (idx < _crossings.Length)
@@ -1781,7 +1786,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 			{
 				if (_crossings == null) return null;
 				QuaraVo.Time result = null;
-				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.OPEN_AREA)
+				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.Open)
 				{ 
 					int idx = _task_definition.EsTpNo - 1;
 					if (idx < _crossings.Length)
@@ -1802,14 +1807,14 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 			{
 				if (_crossings == null) return 0;
 				short result = 0;
-				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.OPEN_AREA)
+				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.Open)
 				{ 
 					int idx = _task_definition.EsTpNo - 1;
 					if (idx < _crossings.Length)
 					{
 						if (this._crossings[idx] != null)
 						{
-							result = this._crossings[idx].CrossingPoint.Altitude;
+							result = this._crossings[idx].CrossingPoint.GpsAltitude;
 						}
 					}
 				}
@@ -1823,7 +1828,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 			{
 				if (_crossings == null) return null;
 				QuaraVo.Time result = null;
-				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.OPEN_AREA)
+				if (this._task_definition.TypeOfTask != FsTaskDefinition.TaskType.Open)
 				{ 
 					int idx = _task_definition.SsTpNo - 1;
 					if (idx < _crossings.Length)
@@ -1912,7 +1917,7 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 				// Goal counts only when the last slot of the ordered chain is filled, meaning
 				// every turnpoint was crossed in order.
 				return ((_task_definition != null) 
-					&& (_task_definition.TypeOfTask != FsTaskDefinition.TaskType.OPEN_AREA)
+					&& (_task_definition.TypeOfTask != FsTaskDefinition.TaskType.Open)
 					&& (this._crossings != null)
 					&& (this._crossings[this._crossings.Length - 1] != null));
 			}

@@ -53,7 +53,7 @@ namespace WelviTro.FsTaskFlight
                 task_close_time = td.Turnpoints[td.Turnpoints.Count - 1].Close.UtcTotalSeconds;
             }
             // A stopped task replaces any turnpoint close time with the stop time.
-            if (task_state.StateOfTask == FsTaskState.TaskState.TASK_STOPPED)
+            if (task_state.StateOfTask == FsTaskState.TaskState.Stopped)
             {
                 task_close_time = task_state.TaskStopTime.UtcTotalSeconds;
             }
@@ -124,7 +124,7 @@ namespace WelviTro.FsTaskFlight
                 double current_task_distance = flight.SpeedSectionDistance;
                 // In a race to goal the best distance uses the flight's full distance, not its
                 // speed-section distance.
-                if (td.TypeOfTask == FsTaskDefinition.TaskType.RACE_TO_GOAL) current_task_distance = flight.Distance;
+                if (td.TypeOfTask == FsTaskDefinition.TaskType.Race) current_task_distance = flight.Distance;
 
                 if (current_task_distance > best_task_distance)
                 {
@@ -140,8 +140,8 @@ namespace WelviTro.FsTaskFlight
             }
             // Race to goal always uses the best flown distance. In a stopped task the best
             // distance is used only when it is shorter than the speed section.
-            if (td.TypeOfTask == FsTaskDefinition.TaskType.RACE_TO_GOAL ||
-                (task_state.StateOfTask == FsTaskState.TaskState.TASK_STOPPED &&
+            if (td.TypeOfTask == FsTaskDefinition.TaskType.Race ||
+                (task_state.StateOfTask == FsTaskState.TaskState.Stopped &&
                 best_task_distance < lc_info.SpeedSectionDistance))
                 lc_info.SpeedSectionDistance = best_task_distance;
 
@@ -202,7 +202,7 @@ namespace WelviTro.FsTaskFlight
                 goal_idx = crossings[goal_no_sp].Tracklog_from_idx;
             }
             ///// end of task
-            else if (task_state.StateOfTask == FsTaskState.TaskState.TASK_STOPPED)
+            else if (task_state.StateOfTask == FsTaskState.TaskState.Stopped)
             {
                 // The stop time is re-expressed with the offset of the stop announcement before it
                 // is compared as UTC.
@@ -254,7 +254,7 @@ namespace WelviTro.FsTaskFlight
                 {
                     // Otherwise progress is the speed-section length minus the shortest remaining
                     // route from this point.
-                    shortest_route = lc_info.Td.GetShortestRoute(flight.Tracklog.Points[i], current_tp_index, goal_no_sp, out path);
+                    shortest_route = lc_info.Td.GetShortestRoute(flight.Tracklog.Points[i], current_tp_index, goal_no_sp).Distance;
                     current_dist = lc_info.Td.SpeedSectionDistance - shortest_route;
                 }
 

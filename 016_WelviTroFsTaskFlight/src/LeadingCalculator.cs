@@ -86,6 +86,11 @@ namespace WelviTro.FsTaskFlight
 
         private static int LC_WEIGHT_MATRIX_PRECISION = 4;
 
+        /// <summary>
+        /// The weighted distance (km) summed by the last CalculateIv, without the time factor.
+        /// </summary>
+        public double LastDeltaIv { get; private set; }
+
 		public virtual int CalculateIv(double speedSectionDistance, List<TimeDist> time_graph)
 		{
 			switch (_lc_calculation)
@@ -139,11 +144,13 @@ namespace WelviTro.FsTaskFlight
 		protected int CalculateIv_Original(List<TimeDist> time_graph)
 		{
 			double iv = 0;
+			LastDeltaIv = 0;
 
             for (int idx = 1; idx < time_graph.Count; idx++)
 			{
 				// Each distance step in km is weighted by the time at its end, so covering
 				// distance later adds more.
+				LastDeltaIv += (time_graph[idx].Dist - time_graph[idx - 1].Dist) / 1000;
 				iv += (time_graph[idx].Dist - time_graph[idx - 1].Dist) / 1000 * time_graph[idx].Time;
 			}
             return (int)iv;
@@ -161,6 +168,7 @@ namespace WelviTro.FsTaskFlight
 		protected int CalculateIv_DistanceSquared(List<TimeDist> time_graph)
 		{
 			double iv = 0;
+			LastDeltaIv = 0;
 
 			for (int idx = 1; idx < time_graph.Count; idx++)
 			{
@@ -169,6 +177,7 @@ namespace WelviTro.FsTaskFlight
 				double a2 = Math.Pow((time_graph[idx - 1].Dist2es / 1000), 2);
 				double b2 = Math.Pow((time_graph[idx].Dist2es / 1000), 2);
 				double d = a2 - b2;
+				LastDeltaIv += d;
 
 				iv += d * time_graph[idx].Time;
 			}
@@ -187,12 +196,14 @@ namespace WelviTro.FsTaskFlight
         protected int CalculateIv_PWCA2019(double speedSectionDistance, List<TimeDist> time_graph)
         {
             double iv = 0;
+            LastDeltaIv = 0;
 
             for (int idx = 1; idx < time_graph.Count; idx++)
             {
                 // Weight is taken at the remaining fraction after each step; the distance unit is
                 // converted by the final /1000.
                 double w = Weight((time_graph[idx].Dist2es / speedSectionDistance));
+                LastDeltaIv += w * (time_graph[idx].Dist - time_graph[idx - 1].Dist) / 1000;
                 iv += w * (time_graph[idx].Dist - time_graph[idx - 1].Dist) * time_graph[idx].Time / 1000;
             }
             return (int)iv;
@@ -241,6 +252,7 @@ namespace WelviTro.FsTaskFlight
         private int CalculateIv_PWCA2023(double speedSectionDistance, List<TimeDist> time_graph)
         {
             double iv = 0;
+            LastDeltaIv = 0;
             int dim = LC_WEIGHT_MATRIX_PRECISION;
             int matrix_size = _weight_list.Count;
             // Length in km of the slice each table entry stands for, e.g. 50000 m over 10000
@@ -266,6 +278,7 @@ namespace WelviTro.FsTaskFlight
                     // dist_interval km, so each slice of the speed section is weighted once at the
                     // time it is first reached.
                     double w = WeightIntegral(old_idx, new_idx);
+                    LastDeltaIv += w * dist_interval;
                     iv += w * time_graph[idx].Time * dist_interval;
                     old_idx = new_idx;
                 }

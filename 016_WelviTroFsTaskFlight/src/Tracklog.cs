@@ -10,7 +10,7 @@ namespace WelviTro.FsTaskFlight
     /// Holds a parsed track as time-ordered points, with flags that record whether barometric and
     /// GPS altitudes were present and non-zero.
     /// </summary>
-    public class Tracklog
+    public class Tracklog : WelviTro.IfSfInterface.ITracklog
     {
         private Geopoint[] _points;
         private double _open_distance;
@@ -50,7 +50,7 @@ namespace WelviTro.FsTaskFlight
                 int max = 0;
                 for (int i = 0; i < _points.Length; i++)
                 {
-                    if (_points[i].Altitude > max) { max = _points[i].Altitude; }
+                    if (_points[i].GpsAltitude > max) { max = _points[i].GpsAltitude; }
                 }
                 return max;
             }
@@ -62,7 +62,7 @@ namespace WelviTro.FsTaskFlight
                 int max = 0;
                 for (int i = 0; i < _points.Length; i++)
                 {
-                    if (_points[i].GPSAltitude > max) { max = _points[i].GPSAltitude; }
+                    if (_points[i].GpsAltitude > max) { max = _points[i].GpsAltitude; }
                 }
                 return max;
             }
@@ -74,7 +74,7 @@ namespace WelviTro.FsTaskFlight
             {
                 // The QNH setting is narrowed from decimal to float before it is applied to each
                 // point.
-                int qnh_alt_i = (int)(_points[i].GetQNHAltitude((float)qnh_setting));
+                int qnh_alt_i = (int)(Geopoint.CalculateQnhAltitude(_points[i].Pressure, (float)qnh_setting));
                 if (qnh_alt_i > max) { max = qnh_alt_i; }
             }
             return max;
@@ -251,7 +251,7 @@ namespace WelviTro.FsTaskFlight
                 {
                     if (short.TryParse(s[2], out _temp_short))
                     {
-                        gp.Altitude = _temp_short;
+                        gp.GpsAltitude = _temp_short;
                         if (_temp_short != 0) log.HasGPSAlt = true;
                     }
                 }
@@ -259,7 +259,7 @@ namespace WelviTro.FsTaskFlight
                 {
                     if (short.TryParse(altPressStr[i], out _temp_short))
                     {
-                        gp.BaroAlt = _temp_short;
+                        gp.BaroAltitude = _temp_short;
                         if (_temp_short != 0) log.HasBaroAlt = true;
                     }
                 }
@@ -280,7 +280,7 @@ namespace WelviTro.FsTaskFlight
                 // m gives 1013.25 hPa.
                 if (log.HasBaroAlt)
                 {
-                    gp.Pressure = 1013.25f * (float)Math.Exp(5.255781f * (float)Math.Log(1f - (0.0065f * gp.BaroAlt.Value) / 288.15f));
+                    gp.Pressure = 1013.25f * (float)Math.Exp(5.255781f * (float)Math.Log(1f - (0.0065f * gp.BaroAltitude) / 288.15f));
                 }
 
                 // True altitude needs both kinds of altitude. A zero GPS altitude falls back to a
@@ -288,15 +288,15 @@ namespace WelviTro.FsTaskFlight
                 if (log.HasBaroAlt && log.HasGPSAlt)
                 {
                     float pressAlt;
-                    if (gp.GPSAltitude == 0.0)
+                    if (gp.GpsAltitude == 0.0)
                     {
                         pressAlt = true_altitude.getTrueAltitude(gp.Pressure);
                     }
                     else
                     {
-                        pressAlt = true_altitude.add(gp.Time.Seconds, gp.Pressure, gp.GPSAltitude);
+                        pressAlt = true_altitude.add(gp.Time.Seconds, gp.Pressure, gp.GpsAltitude);
                     }
-                    gp.TrueAltitude = pressAlt;
+                    gp.TrueAltitude = (short)pressAlt;
                 }
 
                 log._points[i] = gp;
@@ -416,16 +416,16 @@ namespace WelviTro.FsTaskFlight
                     // Baro altitude is in columns 25 to 29 and GPS altitude in columns 30 to 34. A
                     // value that fails to parse becomes 0, and a short line throws.
                     short.TryParse(line.Substring(25, 5), out alt);
-                    gp.BaroAlt = alt;
+                    gp.BaroAltitude = alt;
                     if (alt != 0) log.HasBaroAlt = true;
 
                     short.TryParse(line.Substring(30, 5), out alt);
-                    gp.Altitude = alt;
+                    gp.GpsAltitude = alt;
                     if (alt != 0) log.HasGPSAlt = true;
 
                     if (log.HasBaroAlt)
                     {
-                        gp.Pressure = 1013.25f * (float)Math.Exp(5.255781f * (float)Math.Log(1f - (0.0065f * gp.BaroAlt.Value) / 288.15f));
+                        gp.Pressure = 1013.25f * (float)Math.Exp(5.255781f * (float)Math.Log(1f - (0.0065f * gp.BaroAltitude) / 288.15f));
                     }
 
                     if (log.HasBaroAlt && log.HasGPSAlt)
@@ -434,15 +434,15 @@ namespace WelviTro.FsTaskFlight
                         // taken from the B record, not the rolled-over time.
                         int sec = hh * 3600 + mm * 60 + ss;
                         float pressAlt;
-                        if (gp.GPSAltitude == 0.0)
+                        if (gp.GpsAltitude == 0.0)
                         {
                             pressAlt = true_altitude.getTrueAltitude(gp.Pressure);
                         }
                         else
                         {
-                            pressAlt = true_altitude.add(sec, gp.Pressure, gp.GPSAltitude);
+                            pressAlt = true_altitude.add(sec, gp.Pressure, gp.GpsAltitude);
                         }
-                        gp.TrueAltitude = pressAlt;
+                        gp.TrueAltitude = (short)pressAlt;
                     }
 
                     gp.Time = time;

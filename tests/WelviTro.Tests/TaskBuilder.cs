@@ -1,5 +1,7 @@
 namespace WelviTro.Tests
 {
+    using System;
+    using System.Collections.Generic;
     using System.Globalization;
     using System.Text;
     using System.Xml;
@@ -41,6 +43,40 @@ namespace WelviTro.Tests
             }
             sb.Append( "</FsTaskDefinition>" );
             return sb.ToString();
+        }
+
+        // Launch and start cylinder, a turnpoint 10 km east, goal 10 km north of that.
+        public static readonly double[,] Triangle = { { 0, 0, 1000 }, { 10, 0, 400 }, { 10, 10, 400 } };
+
+        /// <summary>
+        /// A flight at 10 m/s on the Triangle task, fixes every 10 s (UTC): on the ground near
+        /// launch from 09:50, east from 10:00 (leaves the start cylinder at 10:01:15, enters the
+        /// turnpoint at 10:15:35), north from 10:16:20 (enters goal at 10:32:20.3), landing
+        /// 10 km north or, when land_north_km is given, there.
+        /// </summary>
+        public static string Igc( double land_north_km = 10 )
+        {
+            DateTime t0 = new DateTime( 2024, 7, 1, 10, 0, 0 );
+            StringBuilder sb = new StringBuilder( "AXXX001\r\nHFDTE010724\r\n" );
+            for ( int s = -600; s < 0; s += 10 ) Fix( sb, t0.AddSeconds( s ), 0.25, 0, 1500 );
+            for ( int s = 0; s <= 980; s += 10 ) Fix( sb, t0.AddSeconds( s ), 0.25 + 0.01 * s, 0, 1500 );
+            int s_end = 980 + (int)( land_north_km * 100 );
+            for ( int s = 990; s <= s_end; s += 10 ) Fix( sb, t0.AddSeconds( s ), 10.05, 0.01 * ( s - 980 ), s == s_end ? 400 : 1000 );
+            for ( int s = s_end + 10; s <= s_end + 180; s += 10 ) Fix( sb, t0.AddSeconds( s ), 10.05, land_north_km, 400 );
+            return sb.ToString();
+        }
+
+        static void Fix( StringBuilder sb, DateTime t, double east_km, double north_km, int alt )
+        {
+            Geopoint gp = At( east_km, north_km );
+            sb.AppendFormat( CultureInfo.InvariantCulture, "B{0:HHmmss}{1}{2}A{3:00000}{3:00000}\r\n", t, Igc( gp.Deg_lat, 2, 'N' ), Igc( gp.Deg_lon, 3, 'E' ), alt );
+        }
+
+        static string Igc( double deg, int digits, char hemisphere )
+        {
+            int d = (int)deg;
+            int mmm = (int)Math.Round( ( deg - d ) * 60000 );
+            return d.ToString( new string( '0', digits ) ) + ( mmm / 1000 ).ToString( "00" ) + ( mmm % 1000 ).ToString( "000" ) + hemisphere;
         }
 
         public static XmlElement Element( string xml )
