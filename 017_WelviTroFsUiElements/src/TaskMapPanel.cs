@@ -268,15 +268,15 @@ namespace WelviTro.FsUiElements
             {
                 int tp_cnt = td.Turnpoints.Count;
 
-                if (td.RealGeopoints != null && td.RealGeopoints.Count > 1)
+                if (td.ShortestRoute != null && td.ShortestRoute.Count > 1)
                 {
                     using(System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(System.Drawing.Color.LightBlue))
                     {
-                        tp_cnt = td.RealGeopoints.Count;
+                        tp_cnt = td.ShortestRoute.Count;
                         System.Drawing.Point[] pp = new System.Drawing.Point[tp_cnt];
                         for (int i = 0; i < tp_cnt; i++)
                         {
-                            pp[i] = m.GetPoint(td.RealGeopoints[i]);
+                            pp[i] = m.GetPoint(td.ShortestRoute[i]);
                             g.FillEllipse(b, pp[i].X - 4, pp[i].Y - 4, 8, 8);
                         }
                     }
@@ -352,16 +352,16 @@ namespace WelviTro.FsUiElements
                         }
                     }
 
-                    if (td.RealGeopoints != null && td.RealGeopoints.Count > 1)
+                    if (td.ShortestRoute != null && td.ShortestRoute.Count > 1)
                     {
                         using(System.Drawing.Pen bp = new System.Drawing.Pen(System.Drawing.Color.Blue))
                         {
                             bp.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
-                            tp_cnt = td.RealGeopoints.Count;
+                            tp_cnt = td.ShortestRoute.Count;
                             System.Drawing.Point[] pp = new System.Drawing.Point[tp_cnt];
                             for (int i = 0; i < tp_cnt; i++)
                             {
-                                pp[i] = m.GetPoint(td.RealGeopoints[i]);
+                                pp[i] = m.GetPoint(td.ShortestRoute[i]);
                             }
                             g.DrawLines(bp, pp);
                             if (td.HeadingPoint != null)
