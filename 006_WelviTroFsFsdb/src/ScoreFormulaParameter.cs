@@ -78,7 +78,7 @@ namespace WelviTro.FsFsdb
             Nom_time = _is_pg_comp ? 1.5M : 2M;
             Nom_launch = 0.96M;
             Nom_goal = _is_pg_comp ? 0.2M : 0.3M;
-            Day_quality = 1M;
+            Day_quality = 0M;
             Min_time_for_valid_task = 60;
             Min_time_for_valid_stopped_task = 60;
             Score_back_time = 5;
@@ -263,6 +263,7 @@ namespace WelviTro.FsFsdb
         public decimal Nom_launch { get; set; }
         /// <summary>Nominal goal, a fraction of the pilots flying.</summary>
         public decimal Nom_goal { get; set; }
+        /// <summary>A day quality set by hand; 0 lets the scoring work it out.</summary>
         public decimal Day_quality { get; set; }
         /// <summary>Minutes.</summary>
         public int Min_time_for_valid_task { get; set; }

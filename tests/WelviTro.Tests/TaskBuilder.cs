@@ -52,17 +52,17 @@ namespace WelviTro.Tests
         /// A flight at 10 m/s on the Triangle task, fixes every 10 s (UTC): on the ground near
         /// launch from 09:50, east from 10:00 (leaves the start cylinder at 10:01:15, enters the
         /// turnpoint at 10:15:35), north from 10:16:20 (enters goal at 10:32:20.3), landing
-        /// 10 km north or, when land_north_km is given, there.
+        /// 10 km north or, when land_north_km is given, there. slow stretches the flying time.
         /// </summary>
-        public static string Igc( double land_north_km = 10 )
+        public static string Igc( double land_north_km = 10, double slow = 1 )
         {
             DateTime t0 = new DateTime( 2024, 7, 1, 10, 0, 0 );
             StringBuilder sb = new StringBuilder( "AXXX001\r\nHFDTE010724\r\n" );
             for ( int s = -600; s < 0; s += 10 ) Fix( sb, t0.AddSeconds( s ), 0.25, 0, 1500 );
-            for ( int s = 0; s <= 980; s += 10 ) Fix( sb, t0.AddSeconds( s ), 0.25 + 0.01 * s, 0, 1500 );
+            for ( int s = 0; s <= 980; s += 10 ) Fix( sb, t0.AddSeconds( s * slow ), 0.25 + 0.01 * s, 0, 1500 );
             int s_end = 980 + (int)( land_north_km * 100 );
-            for ( int s = 990; s <= s_end; s += 10 ) Fix( sb, t0.AddSeconds( s ), 10.05, 0.01 * ( s - 980 ), s == s_end ? 400 : 1000 );
-            for ( int s = s_end + 10; s <= s_end + 180; s += 10 ) Fix( sb, t0.AddSeconds( s ), 10.05, land_north_km, 400 );
+            for ( int s = 990; s <= s_end; s += 10 ) Fix( sb, t0.AddSeconds( s * slow ), 10.05, 0.01 * ( s - 980 ), s == s_end ? 400 : 1000 );
+            for ( int s = s_end + 10; s <= s_end + 180; s += 10 ) Fix( sb, t0.AddSeconds( s_end * slow + s - s_end ), 10.05, land_north_km, 400 );
             return sb.ToString();
         }
 
