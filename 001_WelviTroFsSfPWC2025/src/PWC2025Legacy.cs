@@ -27,7 +27,7 @@ namespace WelviTro.FsSf_PWC2025
             // Grants the glide bonus over the whole track rather than part of it, with a glide
             // ratio of 4.
             Bonus_for_whole_track = true;
-            Bonus_GR = 4m;
+            Bonus_GR = 4;
         }
     }
 }

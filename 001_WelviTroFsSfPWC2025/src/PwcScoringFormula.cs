@@ -11,7 +11,7 @@ namespace WelviTro.FsSf_PWC2025
         /// <summary>
         /// Always passes pwc2025 true, so the shared dialog shows the options of this season.
         /// </summary>
-        public FrmPWCA2025ScoringFormula(PWCA_ScoringFormulaParameter sfg, string version) : base(sfg, version, pwc2025: true)
+        public FrmPWCA2025ScoringFormula(PWCA_ScoringFormulaParameter sfg, string version) : base(sfg, version, true)
         {
         }
     }

@@ -9,7 +9,7 @@ namespace WelviTro.FsSf_GAP2026
     /// <summary>
     /// Current-rules engine; the interface members just forward to the shared base implementation.
     /// </summary>
-    public class ScoringEngine : WelviTro.FsSfGAP2.Gap, IScoringEngine
+    public class ScoringEngine : WelviTro.FsSfGAP2.Gap, ISf
     {
         /// <summary>
         /// Version label passed to the formula dialogs.
@@ -46,32 +46,32 @@ namespace WelviTro.FsSf_GAP2026
             return true;
         }
 
-        bool IScoringEngine.CheckTracklog(int task_id, Fsdb fsdb, FsTaskDefinition td, FsTaskState ts, int participantId, string participantNote)
+        bool ISf.CheckTracklog(int task_id, Fsdb fsdb, FsTaskDefinition td, FsTaskState ts, int participantId, string participantNote)
         {
             return base.CheckTracklog(task_id, fsdb, td, ts, participantId, participantNote);
         }
 
-        bool IScoringEngine.ScoreTask(Fsdb fsdb, XmlElement xe_task_clone, out string msg, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker)
+        bool ISf.ScoreTask(Fsdb fsdb, XmlElement xe_task_clone, out string msg, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker)
         {
             return base.ScoreTask(fsdb, xe_task_clone, out msg, progressWorker);
         }
 
-        void IScoringEngine.CreateTaskResults(Fsdb fsdb, int task_id, List<int> filter, string resultId, string category_name, string filter_from_category)
+        void ISf.CreateTaskResults(Fsdb fsdb, int task_id, List<int> filter, string resultId, string category_name, string filter_from_category)
         {
             base.CreateTaskResults(fsdb, task_id, filter, resultId, category_name, filter_from_category);
         }
 
-        void IScoringEngine.CreateCompetitionResults(Fsdb fsdb, int[] task_ids, string taskList, List<int> filter, string resultId, string category_name, string filter_from_category, int top, bool normalize_1000, decimal discard_factor)
+        void ISf.CreateCompetitionResults(Fsdb fsdb, int[] task_ids, string taskList, List<int> filter, string resultId, string category_name, string filter_from_category, int top, bool normalize_1000, decimal discard_factor)
         {
             base.CreateCompetitionResults(fsdb, task_ids, taskList, filter, resultId, category_name, filter_from_category, top, normalize_1000, discard_factor);
         }
 
-        void IScoringEngine.CreateTeamResults(Fsdb fsdb, bool task_only, int[] task_ids, string taskList, CompTeamDefinition teamDef, bool ommit_attribute_name)
+        void ISf.CreateTeamResults(Fsdb fsdb, bool task_only, int[] task_ids, string taskList, CompTeamDefinition teamDef, bool ommit_attribute_name)
         {
             base.CreateTeamResults(fsdb, task_only, task_ids, taskList, teamDef, ommit_attribute_name);
         }
 
-        ScoreFormulaParameter IScoringEngine.GetScoreFormulaParameter()
+        ScoreFormulaParameter ISf.GetScoreFormulaParameter()
         {
             return base.GetScoreFormulaParameter();
         }

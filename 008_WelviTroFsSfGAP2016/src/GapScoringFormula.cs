@@ -27,6 +27,14 @@ namespace WelviTro.FsSf_GAP2016
 		/// <summary>
 		/// Returns true only when the dialog closes with OK.
 		/// </summary>
+		/// <summary>
+		/// The discipline comes from the formula element.
+		/// </summary>
+		public bool EditScoreFormula(XmlElement xml)
+		{
+			return EditScoreFormula(xml, xml.GetAttribute("is_pg_comp") != "0");
+		}
+
 		public bool EditScoreFormula(XmlElement xml, bool is_pg_comp)
 		{
 			ScoreFormulaParameter sf = new ScoreFormulaParameter(xml, is_pg_comp);
@@ -41,18 +49,18 @@ namespace WelviTro.FsSf_GAP2016
 		/// <summary>
 		/// These explicit ISf members forward to the Gap base implementation.
 		/// </summary>
-		bool ISf.ScoreTask(XmlElement xe_Task, ref string errMsg)
+		bool ISf.ScoreTask(Fsdb fsdb, XmlElement xe_Task, out string errMsg, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker)
 		{
-			return base.ScoreTask(xe_Task, ref errMsg);
+			return base.ScoreTask(fsdb, xe_Task, out errMsg, progressWorker);
 		}
 
-		FlightFactory ISf.GetFlightFactory()
+		IFlightFactory ISf.GetFlightFactory()
 		{
 			return base.GetFlightFactory();
 		}
-		LcCalculator ISf.GetLcCalculator()
+		ILeadingCalculator ISf.GetLeadingCalculator()
 		{
-			return base.GetLcCalculator();
+			return base.GetLeadingCalculator();
 		}
 	}
 }

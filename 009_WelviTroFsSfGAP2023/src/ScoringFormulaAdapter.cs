@@ -32,6 +32,16 @@ namespace WelviTro.FsSf_GAP2023
 		}
 
 
+		/// <summary>
+		/// The sanctioning and the discipline come from the formula element.
+		/// </summary>
+		public bool EditScoreFormula(XmlElement xml)
+		{
+			int fai_sanctioning;
+			int.TryParse(xml.GetAttribute("fai_sanctioning"), out fai_sanctioning);
+			return EditScoreFormula(xml, fai_sanctioning, xml.GetAttribute("is_pg_comp") != "0");
+		}
+
 		public bool EditScoreFormula(XmlElement xml, int fai_sanctioning, bool is_pg_comp)
 		{
 			// Builds a fresh parameter from the XML on each call; the return value only tells
@@ -53,24 +63,24 @@ namespace WelviTro.FsSf_GAP2023
 			return base.CheckTracklog(task_id, fsdb, td, ts, participantId, participantNote);
 		}
 
-		bool ISf.ScoreTask(Fsdb fsdb, System.Xml.XmlElement xe_task_clone, out string msg)
+		bool ISf.ScoreTask(Fsdb fsdb, System.Xml.XmlElement xe_task_clone, out string msg, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker)
 		{
-			return	base.ScoreTask(fsdb, xe_task_clone, out msg);
+			return	base.ScoreTask(fsdb, xe_task_clone, out msg, progressWorker);
 		}
 
-		void ISf.CreateTaskResults(Fsdb fsdb, int task_id, List<int> filter, string resultId, string title)
+		void ISf.CreateTaskResults(Fsdb fsdb, int task_id, List<int> filter, string resultId, string title, string filter_from_category)
 		{ 
-			base.CreateTaskResults(fsdb,task_id,filter,resultId,title);
+			base.CreateTaskResults(fsdb,task_id,filter,resultId,title,filter_from_category);
 		}
 
-		void ISf.CreateCompetitionResults(Fsdb fsdb, int[] task_ids, string taskList, List<int> filter, string resultId, string title, int top, bool normalize_1000, decimal discard_factor)
+		void ISf.CreateCompetitionResults(Fsdb fsdb, int[] task_ids, string taskList, List<int> filter, string resultId, string title, string filter_from_category, int top, bool normalize_1000, decimal discard_factor)
 		{
-			base.CreateCompetitionResults(fsdb, task_ids, taskList, filter, resultId, title, top, normalize_1000, discard_factor);
+			base.CreateCompetitionResults(fsdb, task_ids, taskList, filter, resultId, title, filter_from_category, top, normalize_1000, discard_factor);
 		}
 		
-		void ISf.CreateTeamResults(Fsdb fsdb, int[] task_ids, string taskList, Int32 first_to_count, Int32 team_score_size, string resultId, string title)
+		void ISf.CreateTeamResults(Fsdb fsdb, bool task_only, int[] task_ids, string taskList, CompTeamDefinition teamDef, bool ommit_attribute_name)
 		{
-			base.CreateTeamResults(fsdb, task_ids, taskList, first_to_count, team_score_size, resultId, title);
+			base.CreateTeamResults(fsdb, task_only, task_ids, taskList, teamDef, ommit_attribute_name);
 		}
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace WelviTro.FsSf_PWC2016 {
     /// <summary>
     /// Scoring formula for PWC.
     /// </summary>
-    public class Pwc2016ScoringFormula : WelviTro.FsSfPWCA.SfPWCA {
+    public class Pwc2016ScoringFormula : WelviTro.FsSfPWCA.SfPWCA, ISf {
         /// <summary>
         /// Sets the shared version string once, before any instance exists, so the edit dialog
         /// shows "2016".
@@ -28,6 +28,13 @@ namespace WelviTro.FsSf_PWC2016 {
         /// Returns true only when the dialog closes with OK; any other result, including cancel,
         /// returns false.
         /// </summary>
+        /// <summary>
+        /// The discipline comes from the formula element.
+        /// </summary>
+        public bool EditScoreFormula( XmlElement xe_sf_clone ) {
+            return EditScoreFormula( xe_sf_clone, xe_sf_clone.GetAttribute( "is_pg_comp" ) != "0" );
+        }
+
         public bool EditScoreFormula( XmlElement xe_sf_clone, bool is_pg_comp ) {
             var frm = new FrmPWCA2016ScoringFormula( new PWCA_ScoringFormulaParameter( xe_sf_clone, true ), C_Version );
             var result = frm.ShowDialog();
@@ -43,15 +50,15 @@ namespace WelviTro.FsSf_PWC2016 {
         /// The interface members are implemented explicitly and forward to the base class, so
         /// callers through ISf get the SfPWCA behaviour.
         /// </summary>
-        bool ISf.ScoreTask( XmlElement xe, ref string score_comment ) {
-            return base.ScoreTask( xe, ref score_comment );
+        bool ISf.ScoreTask( WelviTro.FsFsdb.Fsdb fsdb, XmlElement xe, out string score_comment, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker ) {
+            return base.ScoreTask( fsdb, xe, out score_comment, progressWorker );
         }
 
-        FlightFactory ISf.GetFlightFactory() {
+        IFlightFactory ISf.GetFlightFactory() {
             return base.GetFlightFactory();
         }
-        LcCalculator ISf.GetLcCalculator() {
-            return base.GetLcCalculator();
+        ILeadingCalculator ISf.GetLeadingCalculator() {
+            return base.GetLeadingCalculator();
         }
 
         #endregion Explicit implementation of IfSfInterface

@@ -1,4 +1,3 @@
-using WelviTro.FsSfGAP2.Gap;
 using System.Windows.Forms;
 
 namespace WelviTro.FsSf_PWC2023

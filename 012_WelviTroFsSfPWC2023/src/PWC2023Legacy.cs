@@ -1,6 +1,5 @@
 using WelviTro.FsFsdb;
 using WelviTro.FsSfGAP2;
-using WelviTro.FsSfGAP2.Gap;
 using WelviTro.FsSfPWCA;
 using System;
 

@@ -33,19 +33,19 @@ namespace WelviTro.FsSf_PWC2023
             return base.CheckTracklog(task_id, fsdb, td, ts, participantId, participantNote);
         }
 
-        bool IfSfInterface.ISf.ScoreTask(Fsdb fsdb, XmlElement xe_task_clone, out string msg, QuaraVo.ProgressBar progressBar)
+        bool IfSfInterface.ISf.ScoreTask(Fsdb fsdb, XmlElement xe_task_clone, out string msg, QuaraVo.Progress.ProgressWorker progressWorker)
         {
-            return base.ScoreTask(fsdb, xe_task_clone, out msg, progressBar);
+            return base.ScoreTask(fsdb, xe_task_clone, out msg, progressWorker);
         }
 
-        void IfSfInterface.ISf.CreateTaskResults(Fsdb fsdb, int task_id, List<int> filter, string resultId, string category_name)
+        void IfSfInterface.ISf.CreateTaskResults(Fsdb fsdb, int task_id, List<int> filter, string resultId, string category_name, string filter_from_category)
         {
-            base.CreateTaskResults(fsdb, task_id, filter, resultId, category_name);
+            base.CreateTaskResults(fsdb, task_id, filter, resultId, category_name, filter_from_category);
         }
 
-        void IfSfInterface.ISf.CreateCompetitionResults(Fsdb fsdb, int[] task_ids, string taskList, List<int> filter, string resultId, string category_name, int top, bool normalize_1000, decimal discard_factor)
+        void IfSfInterface.ISf.CreateCompetitionResults(Fsdb fsdb, int[] task_ids, string taskList, List<int> filter, string resultId, string category_name, string filter_from_category, int top, bool normalize_1000, decimal discard_factor)
         {
-            base.CreateCompetitionResults(fsdb, task_ids, taskList, filter, resultId, category_name, top, normalize_1000, discard_factor);
+            base.CreateCompetitionResults(fsdb, task_ids, taskList, filter, resultId, category_name, filter_from_category, top, normalize_1000, discard_factor);
         }
 
         void IfSfInterface.ISf.CreateTeamResults(Fsdb fsdb, bool task_only, int[] task_ids, string taskList, CompTeamDefinition teamDef, bool ommit_attribute_name)
@@ -62,6 +62,16 @@ namespace WelviTro.FsSf_PWC2023
         /// Builds fresh parameters from the clone so edits land on the clone; returns true only
         /// when the dialog closes with OK.
         /// </summary>
+        /// <summary>
+        /// The sanctioning and the discipline come from the formula element.
+        /// </summary>
+        public bool EditScoreFormula(XmlElement xe_sf_clone)
+        {
+            int fai_sanctioning;
+            int.TryParse(xe_sf_clone.GetAttribute("fai_sanctioning"), out fai_sanctioning);
+            return EditScoreFormula(xe_sf_clone, fai_sanctioning, xe_sf_clone.GetAttribute("is_pg_comp") != "0");
+        }
+
         public bool EditScoreFormula(XmlElement xe_sf_clone,int fai_sanctioning, bool is_pg_comp)
         {
             FrmPWCA2023ScoringFormula frm = new FrmPWCA2023ScoringFormula(new FsSfPWCA.PWCA_ScoringFormulaParameter(xe_sf_clone, fai_sanctioning, is_pg_comp),C_Version);

@@ -19,6 +19,11 @@ namespace WelviTro.FsSfPWCA
             base(xe_t, is_pg_comp)
         {
         }
+
+        public PWCA_ScoringFormulaParameter(XmlElement xe_t, int fai_sanctioning, bool is_pg_comp = true) :
+            base(xe_t, fai_sanctioning, is_pg_comp)
+        {
+        }
         #endregion Constructor/destructor
 
         #region Method overrides

@@ -15,6 +15,11 @@ namespace WelviTro.FsSfPWCA
             : base(sfg) // Call base class constructor
         {
         }
+
+        public SfPWCA(bool useTracklogFilter, bool useLegacyLandingDetection, bool ignoreMissingTracklogpointsInsideFirstTurnpoint, bool writeTimeDistanceGraphToFile, PWCA_ScoringFormulaParameter sfg)
+            : base(useTracklogFilter, useLegacyLandingDetection, ignoreMissingTracklogpointsInsideFirstTurnpoint, writeTimeDistanceGraphToFile, sfg)
+        {
+        }
         #endregion Constructor/destructor
 
         #region Method overrides

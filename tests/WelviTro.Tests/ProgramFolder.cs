@@ -1,0 +1,62 @@
+namespace WelviTro.Tests
+{
+    using System;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Linq;
+    using System.Windows.Forms;
+    using Xunit;
+
+    /// <summary>
+    /// Runs a public test method of the given class in WelviTro.Tests.Host, a process started from
+    /// the program folder.
+    /// </summary>
+    static class ProgramFolder
+    {
+        public static void Run( Type test_class, string method )
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            ProcessStartInfo psi = new ProcessStartInfo( "mono", string.Format( "\"{0}\" \"{1}\" {2} {3}",
+                Path.Combine( bin, "WelviTro.Tests.Host.exe" ), Path.Combine( bin, "WelviTro.Tests.dll" ), test_class.FullName, method ) );
+            psi.UseShellExecute = false;
+            psi.RedirectStandardError = true;
+            psi.RedirectStandardOutput = true;
+            using ( Process p = Process.Start( psi ) )
+            {
+                string err = p.StandardError.ReadToEnd();
+                p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.True( p.ExitCode == 0, method + ": " + err );
+            }
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs that the code under test opens, as a user would.
+    /// </summary>
+    static class Dialogs
+    {
+        /// <summary>
+        /// While the returned timer runs, each modal dialog that shows is handed to answer, whose
+        /// result closes it.
+        /// </summary>
+        public static Timer Answer( Func<Form, DialogResult> answer )
+        {
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += delegate
+            {
+                foreach ( Form f in Application.OpenForms.Cast<Form>().Where( f => f.Modal && f.Visible ).ToArray() )
+                {
+                    f.DialogResult = answer( f );
+                }
+            };
+            t.Start();
+            return t;
+        }
+
+        public static T Find<T>( Control parent, string name ) where T : Control
+        {
+            return (T)parent.Controls.Find( name, true ).Single();
+        }
+    }
+}
