@@ -30,6 +30,10 @@ namespace WelviTro.Tests
                 fsdb.SetParticipant( pid, "Pilot " + pid, null, "Glider", "", "", false, pid <= 2 ? "SUI" : "GER", "", null, null );
                 fsdb.SetParticipantCustomAttribute( pid, "team", pid <= 2 ? "A" : "B" );
             }
+            fsdb.XE_FsCompetition().SetAttribute( "name", "Test Open" );
+            fsdb.XE_FsCompetition().SetAttribute( "discipline", "pg" );
+            foreach ( var a in new[] { "utc_offset=2", "location=Alps", "from=2024-07-01", "to=2024-07-05", "fai_sanctioning=0" } )
+                fsdb.XE_FsCompetition().SetAttribute( a.Split( '=' )[0], a.Split( '=' )[1] );
             fsdb.XE_FsCompetition().InnerXml += "<FsScoreFormula id=\"GAP2025\" is_pg_comp=\"1\"/>";
             for ( int t = 1; t <= igcs_per_task.Length; t++ )
             {

@@ -31,7 +31,7 @@ namespace WelviTro.FsFsdb {
     private Fsdb _fsdb;
     private Boolean _new;
     private XmlElement _xe_FsScoringFormula;
-    private Dictionary<string, CompCategory> categories_;
+    private SortedDictionary<string, CompCategory> categories_;
     private string _waypointsFile;
 
     private System.ComponentModel.IContainer components;
@@ -333,7 +333,7 @@ namespace WelviTro.FsFsdb {
         foreach (CompCategory cat_score in categories_.Values) {
           changed |= cat_score.Modified;
           categoriesChanged |= cat_score.Modified;
-          cat_score.CreateCategoryXml(xe_FsCompetition);
+          cat_score.CreateXml(xe_FsCompetition);
         }
 
 
@@ -379,7 +379,7 @@ namespace WelviTro.FsFsdb {
         // Remove category results for all tasks, so the system will recalculate them
         if (categoriesChanged) {
           foreach (int task_id in _fsdb.GetTaskIds()) {
-            _fsdb.RemoveAllFsResultFromTask(task_id);
+            _fsdb.RemoveResultsFromTask(task_id);
           }
         }
       } catch (Exception ex) {
@@ -522,7 +522,10 @@ namespace WelviTro.FsFsdb {
 
       // Allow scoring formula to add its blips to the xml
       ISf isf = ScoringFormulaFactory.GetSf(info.Id, null, false, false, false);
-      bool formulaChanged = isf.EditScoreFormula(xe_FsScoreFormula_new, fai_sanctioning, is_pg_comp);
+      // The formula reads the sanctioning and the discipline from its element.
+      xe_FsScoreFormula_new.SetAttribute("fai_sanctioning", fai_sanctioning.ToString());
+      xe_FsScoreFormula_new.SetAttribute("is_pg_comp", is_pg_comp ? "1" : "0");
+      bool formulaChanged = isf.EditScoreFormula(xe_FsScoreFormula_new);
       if (!formulaChanged) {
         return xe_FsScoreFormula;
       }

@@ -4,16 +4,12 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using WelviTro.FsUiElements;
-using WelviTro.FsFlightDll;
 using WelviTro.FsGeo;
 using WelviTro.QuaraVo;
-using WelviTro.FsSfInterface;
 using System.Xml;
 using System.Xml.Xsl;
 using System.Diagnostics;
 using System.Xml.XPath;
-using PdfSharp;
-using HtmlRenderer.PdfSharp;
 using Newtonsoft.Json;
 
 namespace WelviTro.FsFsdb
@@ -139,7 +135,7 @@ namespace WelviTro.FsFsdb
                         CompParticipant.ResolveNationCode(participant_attributes, WelviTro.FsFsdb.Properties.Settings.Default.Nations),
                         participant_attributes.ContainsKey("sponsor") ?
                             participant_attributes["sponsor"] : "",
-                        hasCIVLId ? (int?)civlId : null);
+                        hasCIVLId ? (int?)civlId : null, null);
                     // Custom attributes are read by trimmed name and written with the value
                     // trimmed. A missing value is stored as an empty string.
                     foreach (String attName in new_custom_attributes)
@@ -306,7 +302,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         private void ctr_close_Click(object sender, EventArgs e)
         {
-            if (_currentTab == FsTab.Competition)
+            if (_currentTab == FsTab.TabCompetition)
             {
                 if (ctr_UcCompetition.HasUnsavedChanges() || ctr_UcCompetition.HasValidationErrors())
                     return;
@@ -338,12 +334,12 @@ namespace WelviTro.FsFsdb
             System.Diagnostics.Process.Start(new ProcessStartInfo("https://www.sportsbody.example/commission"));
         }
 
-        private void cIVLWebsiteToolStripMenuItem_Click(object sender, EventArgs e)
+        private void norbeTraWebsiteToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(new ProcessStartInfo("https://www.sportsbody.example/commission"));
         }
 
-        private void contactCIVLCompetitionCoordinatorToolStripMenuItem_Click(object sender, EventArgs e)
+        private void contactNORBETRACompetitionCoordinatorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(new ProcessStartInfo("mailto:comps@sportsbody.example"));
         }
@@ -518,7 +514,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         private void tabControl_Selecting(object sender, TabControlCancelEventArgs e)
         {
-            if (_currentTab == FsTab.Competition)
+            if (_currentTab == FsTab.TabCompetition)
             {
                 if (e.TabPage != tabPageCompetition)
                 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using WelviTro.FsFsdb.Properties;
-using WelviTro.FsFlightDll;
 using WelviTro.FsUiElements;
 using WelviTro.QuaraVo;
 using WelviTro.QuaraVo.Progress;
@@ -626,7 +625,7 @@ namespace WelviTro.FsFsdb
                 if (source_fsdb.Xdoc.SelectNodes("//FsTasks/FsTask").Count > 0)
                 {
                     // choose tasks to import from source fsdb
-                    var select_dlg = new FrmTaskList(source_fsdb);
+                    var select_dlg = new FrmTaskList(source_fsdb, false, null);
                     if (select_dlg.ShowDialog(this) != DialogResult.OK)
                     {
                         return;

@@ -8,13 +8,7 @@ using System.ComponentModel;
 using WelviTro.QuaraVo;
 using WelviTro.QuaraVo.Progress;
 using WelviTro.FsUiElements;
-using WelviTro.FsWp;
 using WelviTro.FsGeo;
-using WelviTro.FsGeo.Altitude;
-using WelviTro.FsCompetition;
-using WelviTro.FsFlightDll.XC;
-using WelviTro.FsFlightDll.XC.Tracklog;
-using WelviTro.FsInterface.LengthCalculation;
 using WelviTro.FsFsdb.Properties;
 using WelviTro.FsFlight;
 
@@ -662,7 +656,7 @@ namespace WelviTro.FsFsdb
                     Util.ParseInt(file_comp_id, out id);
                     if (!exists_in_pilotlist)
                     {
-                        _fsdb.SetParticipant(id, file_name);
+                        _fsdb.SetParticipant(id, file_name, null, "", "", "", null, "", "", null, null);
                     }
                 }
                 _ph.InitParticipantsGridView(_fsdb);

@@ -6,12 +6,11 @@ using System.IO;
 using System.Drawing.Printing;
 using WelviTro.QuaraVo;
 using WelviTro.FsUiElements;
-using WelviTro.FsUiElements.HtmlToPdf;
-using HtmlRenderer;
 using WelviTro.FsFlight;
 using WelviTro.IfSfInterface;
 using WelviTro.QuaraVo.Progress;
 using WelviTro.FsFsdb;
+using WelviTro.GaltaVo;
 using Newtonsoft.Json;
 
 
@@ -711,8 +710,8 @@ namespace WelviTro.FsFsdb
             int task_id = int.Parse(xe_task.GetAttribute("id"));
 
             bool taskIsStopped = prelimState.IsStopped;
-            bool hasElapsedTime = taskDef.TypeOfTask == FsTaskDefinition.TaskType.ElapsedTime ||
-                                  (taskDef.TypeOfTask == FsTaskDefinition.TaskType.RaceToGoal &&
+            bool hasElapsedTime = taskDef.TypeOfTask == FsTaskDefinition.TaskType.TimeTrial ||
+                                  (taskDef.TypeOfTask == FsTaskDefinition.TaskType.Race &&
                                    taskDef.StartGates.Count > 1);
             // Only stopped elapsed-time tasks, or races with more than one start gate, need the
             // MTER computed; every other task continues to scoring unchanged.

@@ -17,3 +17,14 @@ namespace WelviTro.FsFsdb {
         public string Note;
     }
 }
+
+namespace WelviTro.FsFsdb {
+    /// <summary>
+    /// What the task dialog is opened for.
+    /// </summary>
+    internal enum TaskDlgAction {
+        New,
+        Edit,
+        Copy
+    }
+}

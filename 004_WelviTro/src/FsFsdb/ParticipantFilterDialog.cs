@@ -524,7 +524,7 @@ namespace WelviTro.FsFsdb
                         else//boolean:
                         {
                             Panel panel = this.Controls[cb.Name.Substring(0, cb.Name.Length - 2) + "p"] as Panel;
-                            comparator = CompCategorySelector.Comparators.EQUALS;
+                            comparator = CompCategorySelector.Comparators.equals;
                             // If the True button is not checked, the value is "0", even if neither
                             // button is checked.
                             string value = (panel.Controls["true"] as RadioButton).Checked? "1" : "0";

@@ -35,6 +35,10 @@ namespace WelviTro.FsFsdb {
 			_dgv.Rows.Clear();
 			_dgv.Columns.Clear();
 
+			// Columns are added without automatic sizing: Mono sizes them while they are added,
+			// before the grid's new row has their cells, and fails.
+			DataGridViewAutoSizeColumnsMode auto_size = _dgv.AutoSizeColumnsMode;
+			_dgv.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 			_dgv.Columns.Add("id", "Id");
 			_dgv.Columns.Add("name", "Name");
 			_dgv.Columns.Add("nat", "Nat");
@@ -45,6 +49,7 @@ namespace WelviTro.FsFsdb {
 			_dgv.Columns.Add("sponsor", "Sponsor");
 			_dgv.Columns.Add("fai_licence", "Valid\r\nlic.");
 			_dgv.Columns.Add("civl_id", "CIVLID");
+			_dgv.AutoSizeColumnsMode = auto_size;
 
 			// Every column from here on is a custom attribute column; UpdateParticipantsGridView
 			// strips back to this count before rebuilding.
@@ -490,9 +495,12 @@ namespace WelviTro.FsFsdb {
 				return;
 			}
 			// custom attributes (detected when competition was loaded - see GetParticipantsCustomAttributeNames in .Open)
+			DataGridViewAutoSizeColumnsMode auto_size = _dgv.AutoSizeColumnsMode;
+			_dgv.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
 			foreach (KeyValuePair<string, string> att in cps[0].CustomAttributes) {
 				_dgv.Columns.Add(att.Key, att.Key);
 			}
+			_dgv.AutoSizeColumnsMode = auto_size;
 			for (int i = 0; i < cps.Length; ++i) {
 				int j = _dgv.Rows.Add(cps[i].Properties);
 				_dgv.Rows[j].Tag = cps[i];

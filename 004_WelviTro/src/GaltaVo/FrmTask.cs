@@ -133,6 +133,12 @@ namespace WelviTro.GaltaVo {
     private FrmSetTpProperties _dlg_tpp;
     private FrmFsFlight _frm_fs_flight;
     private ScoreFormulaParameter _sfp;
+    private int _fai_sanctioning;
+    private string _waypoints_file;
+    /// <summary>
+    /// The waypoints file whose waypoints are listed, or null.
+    /// </summary>
+    internal string WaypointsFile { get { return _waypoints_file; } }
     private ISf _scoring_formula;
 
     private IContainer components;
@@ -234,6 +240,19 @@ namespace WelviTro.GaltaVo {
       Init(task_date, xe_FsScoreFormula, task_id, task_name, xe_FsTaskDefinition, null, is_pg_comp);
     }
     /*--------------------------------------------------------------------*/
+    /// <summary>
+    /// Opens with the waypoints of waypoints_file, when it exists; the sanctioning goes to the
+    /// scoring formula.
+    /// </summary>
+    internal FrmTask(Time task_date, XmlElement xe_FsScoreFormula,
+                   int task_id, string task_name, string waypoints_file, XmlElement xe_FsTaskDefinition, XmlElement xe_FsTaskState,
+                   bool is_pg_comp, int fai_sanctioning, ref FrmFsFlight frm_fs_flight)
+      : this(task_date, xe_FsScoreFormula, task_id, task_name, xe_FsTaskDefinition, xe_FsTaskState, is_pg_comp, ref frm_fs_flight) {
+      _fai_sanctioning = fai_sanctioning;
+      if (_frm_fs_flight != null) _frm_fs_flight.FormClosed += Frm_fs_flight_FormClosed;
+      if (!string.IsNullOrEmpty(waypoints_file) && File.Exists(waypoints_file)) GetWpts(waypoints_file);
+    }
+    /*--------------------------------------------------------------------*/
     internal FrmTask(Time task_date, XmlElement xe_FsScoreFormula,
                    int task_id, string task_name, XmlElement xe_FsTaskDefinition, XmlElement xe_FsTaskState,
                    bool is_pg_comp, ref FrmFsFlight frm_fs_flight) {
@@ -328,7 +347,8 @@ namespace WelviTro.GaltaVo {
       // After the loop tp holds the last turnpoint, which is used below as the goal for the
       // altitude fill-in.
       foreach (XmlElement xe_tp in nl_tp) {
-        tp = new Turnpoint(xe_tp.OuterXml);
+        GeoUtil.PositionType pt;
+        tp = new Turnpoint(xe_tp.OuterXml, out pt);
         ctr_TurnPointsList.Items.Add(new TpListEntry(tp));
       }
       ctr_TurnPointsList.Tag = false;
@@ -496,6 +516,7 @@ namespace WelviTro.GaltaVo {
         MessageBox.Show("The following lines in the wpt file could not be parsed into waypoints:\r\n" + sb.ToString());
       }
       ctr_WayPointsList_lbl.Text = "&Waypoints (" + Path.GetFileName(path) + ")";
+      _waypoints_file = path;
 
     } // end GetWpts()
     /*--------------------------------------------------------------------*/
@@ -634,7 +655,7 @@ namespace WelviTro.GaltaVo {
       List<Turnpoint> tp_list = new List<Turnpoint>();
       foreach (TpListEntry tple in lbx.Items)
         tp_list.Add(tple.Tp);
-      FsTaskDefinition ftd = FsTaskDefinition.Create(xe_ftd, null);
+      FsTaskDefinition ftd = FsTaskDefinition.Create(xe_ftd, (XmlElement)null);
       bool open_dist_only_task = (TypeOfTask == FrmTask.TaskType.Open);
       double[] td = ftd.TaskDistances;
       for (int idx = 0; idx < tp_list.Count; idx++) {
@@ -649,14 +670,14 @@ namespace WelviTro.GaltaVo {
         if (idx == ss - 1 && !(open_dist_only_task)) desc_tp = " SS ";
         else if (idx == es - 1 && !(open_dist_only_task)) desc_tp = " ES ";
         else desc_tp = "    ";
-        tple.Info = tpdist + desc_tp + tp_list[idx].ToString((GeoUtil.PositionType)Properties.Settings.Default.Position_type);
+        tple.Info = tpdist + desc_tp + tp_list[idx].ToString((GeoUtil.PositionType)FsFsdb.Properties.Settings.Default.Position_type);
         // Writes the struct back so the list box picks up the new Info.
         lbx.Items[idx] = tple;
       }
       if ( _frm_fs_flight != null ) {
         XmlElement xe_ftd1 = xe_ftd.OwnerDocument.CreateElement("FsTask");
         xe_ftd1.AppendChild(xe_ftd);
-        _frm_fs_flight.ShowTask(FsTask.Use(xe_ftd1), null, null);
+        _frm_fs_flight.UpdateTask(FsTask.Use(xe_ftd1));
       }
     } // end UpdateTurnpointList
     /*--------------------------------------------------------------------*/
@@ -740,7 +761,7 @@ namespace WelviTro.GaltaVo {
         string lon = ctr_heading_point_lon.Text;
         string lat = ctr_heading_point_lat.Text;
         string p_err = null;
-        GeoUtil.ParseCoo(lon, lat, null, null, ref p_err);
+        try { GeoUtil.ParseCoo(lon, lat, null, null); } catch (ApplicationException ex) { p_err = ex.Message; }
         if (p_err != null && p_err.Length > 0) {
           MessageBox.Show("Open distance on a heading need some valid coordinates.\r\n" + p_err);
           return false;
@@ -774,7 +795,7 @@ namespace WelviTro.GaltaVo {
     } // end CheckValues
     /*--------------------------------------------------------------------*/
     private void SetCoo(XmlElement xe, Geopoint gp, GeoUtil.PositionType pt) {
-      if (pt == GeoUtil.PositionType.UTM) {
+      if (pt == GeoUtil.PositionType.utm) {
         double easting = 0, northing = 0;
         byte utm_zone = 0;
         char utm_later_desig;
@@ -792,7 +813,7 @@ namespace WelviTro.GaltaVo {
         xe.SetAttribute("lon", GeoUtil.ConvertCoord(gp.Deg_lon, pt).Replace(",", "."));
       }
       // An unknown altitude (short.MinValue) is left out instead of being written.
-      if (gp.Altitude != short.MinValue) { xe.SetAttribute("altitude", gp.Altitude.ToString()); }
+      if (gp.GpsAltitude != short.MinValue) { xe.SetAttribute("altitude", gp.GpsAltitude.ToString()); }
     } // end SetCoo
     /*--------------------------------------------------------------------*/
     private void AddTurnpoint(Geopoint wp) {
@@ -857,7 +878,7 @@ namespace WelviTro.GaltaVo {
       dlg.ctr_TpRadius.Value = radius;
       // An unknown altitude is shown as 0. It is saved back as 0, which no longer counts as
       // unknown.
-      dlg.ctr_altitude.Value = (gp.Altitude == short.MinValue) ? 0 : gp.Altitude;
+      dlg.ctr_altitude.Value = (gp.GpsAltitude == short.MinValue) ? 0 : gp.GpsAltitude;
       if (open.Local_time < lo_open) {
         dlg.ctr_TpOpen.Value = lo_open;
       }
@@ -875,7 +896,7 @@ namespace WelviTro.GaltaVo {
       radius = (int)dlg.ctr_TpRadius.Value;
       // The altitude is written onto gp itself, so the Geopoint passed in carries the new value
       // afterwards.
-      gp.Altitude = (short)dlg.ctr_altitude.Value;
+      gp.GpsAltitude = (short)dlg.ctr_altitude.Value;
       open = new Time(dlg.ctr_TpOpen.Value, UtcOffset);
       close = new Time(dlg.ctr_TpClose.Value, UtcOffset);
       Turnpoint tp = new Turnpoint(gp, open, close, radius);
@@ -933,7 +954,7 @@ namespace WelviTro.GaltaVo {
       // the designer defaults stay.
       SuspendLayout();
       // read app defaults
-      Properties.Settings settings = Properties.Settings.Default;
+      FsFsdb.Properties.Settings settings = FsFsdb.Properties.Settings.Default;
       try {
         if (!settings.FrmTask_Location.IsEmpty)
           Location = settings.FrmTask_Location;
@@ -946,7 +967,7 @@ namespace WelviTro.GaltaVo {
     } // end Frm_load
     /*--------------------------------------------------------------------*/
     private void FrmTask_FormClosed(object sender, FormClosedEventArgs e) {
-      Properties.Settings settings = Properties.Settings.Default;
+      FsFsdb.Properties.Settings settings = FsFsdb.Properties.Settings.Default;
       settings.FrmTask_WindowState = this.WindowState;
       // Bounds are stored only in the normal state, so a maximized window does not overwrite the
       // remembered normal size.
@@ -1255,7 +1276,7 @@ namespace WelviTro.GaltaVo {
       // The edited formula replaces the clone only if its XML actually differs. The button's Tag
       // then records that the formula changed.
       try {
-        XmlElement xe_sf = FrmCompetition.EditScoreFormula(_xe_FsScoreFormula, _is_pg_comp);
+        XmlElement xe_sf = FrmCompetition.EditScoreFormula(_xe_FsScoreFormula, _fai_sanctioning, _is_pg_comp);
         if (xe_sf.OuterXml != _xe_FsScoreFormula.OuterXml) {
           ctr_scoring_formula.Tag = true;
           _xe_FsScoreFormula = xe_sf;
@@ -1288,12 +1309,12 @@ namespace WelviTro.GaltaVo {
     private void ctr_openWaypointsFileMenuItem_Click(object sender, EventArgs e) {
       try {
         OpenFileDialog openFileDialog = new OpenFileDialog();
-        openFileDialog.FileName = WelviTro.GaltaVo.Properties.Settings.Default.Last_wpt_file;
+        openFileDialog.FileName = FsFsdb.Properties.Settings.Default.Last_wpt_file;
         string dir = "";
         // The last waypoint file's folder is preferred. If none is remembered, the competition
         // file's folder is used.
-        if ( WelviTro.GaltaVo.Properties.Settings.Default.Last_competition_file != "" )
-          dir = Path.GetDirectoryName( WelviTro.GaltaVo.Properties.Settings.Default.Last_competition_file );
+        if ( FsFsdb.Properties.Settings.Default.Last_competition_file != "" )
+          dir = Path.GetDirectoryName( FsFsdb.Properties.Settings.Default.Last_competition_file );
         if (openFileDialog.FileName.Length > 0)
           openFileDialog.InitialDirectory = Path.GetDirectoryName(openFileDialog.FileName);
         else
@@ -1301,8 +1322,8 @@ namespace WelviTro.GaltaVo {
         openFileDialog.Filter = "GpsDump \"Geographical\" or \"UTM\" waypoint file (*.wpt)|*.wpt|All files (*.*)|*.*";
         if (openFileDialog.ShowDialog(this) != DialogResult.OK) return;
         GetWpts(openFileDialog.FileName);
-        WelviTro.GaltaVo.Properties.Settings.Default.Last_wpt_file = openFileDialog.FileName;
-        WelviTro.GaltaVo.Properties.Settings.Default.Save();
+        FsFsdb.Properties.Settings.Default.Last_wpt_file = openFileDialog.FileName;
+        FsFsdb.Properties.Settings.Default.Save();
       }
       catch (Exception ex) {
         FrmXcCompetition.HandleException(ex);
@@ -1349,7 +1370,7 @@ namespace WelviTro.GaltaVo {
         xe_td.SetAttribute("goal", ctr_goal_line.Checked ? "LINE" : "CIRCLE");
         xe_td.SetAttribute("groundstart", ctr_groundstart.Checked ? "1" : "0");
       }
-      GeoUtil.PositionType pt = (GeoUtil.PositionType)Properties.Settings.Default.Position_type;
+      GeoUtil.PositionType pt = (GeoUtil.PositionType)FsFsdb.Properties.Settings.Default.Position_type;
       Turnpoint last_tp = null;
       foreach (TpListEntry tple in ctr_TurnPointsList.Items) {
         Turnpoint tp = tple.Tp;
