@@ -45,13 +45,35 @@ namespace WelviTro.Tests
             Timer t = new Timer { Interval = 100 };
             t.Tick += delegate
             {
-                foreach ( Form f in Application.OpenForms.Cast<Form>().Where( f => f.Modal && f.Visible ).ToArray() )
+                foreach ( Form f in Application.OpenForms.Cast<Form>().Where( f => f.Modal && f.Visible && f.GetType().Name != "ProgressBar" ).ToArray() )
                 {
                     f.DialogResult = answer( f );
                 }
             };
             t.Start();
             return t;
+        }
+
+        /// <summary>
+        /// Clicks the dialog's OK button (so that its checks run), or answers a message box with
+        /// OK or Yes.
+        /// </summary>
+        public static DialogResult Ok( Form f )
+        {
+            Control[] ok = f.Controls.Find( "ctr_ok", true );
+            if ( ok.Length == 0 ) return Text( f ).Contains( "Yes" ) ? DialogResult.Yes : DialogResult.OK;
+            ( (Button)ok[0] ).PerformClick();
+            return f.DialogResult;
+        }
+
+        /// <summary>
+        /// The title and message of a message box (Mono keeps the message in a field).
+        /// </summary>
+        public static string Text( Form f )
+        {
+            var field = f.GetType().GetField( "msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance );
+            var buttons = f.Controls.OfType<Button>().Select( b => b.Text );
+            return f.Text + ": " + ( field != null ? field.GetValue( f ) : "" ) + " [" + string.Join( ",", buttons.ToArray() ) + "]";
         }
 
         public static T Find<T>( Control parent, string name ) where T : Control

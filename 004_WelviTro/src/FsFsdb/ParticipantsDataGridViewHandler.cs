@@ -89,7 +89,8 @@ namespace WelviTro.FsFsdb {
 		}
 		public void New_mi_Click(object sender, EventArgs e) {
 			SelectNewRow();
-			Edit_mi_Click(sender, e);
+			// The new row is passed on itself: Mono does not let it be selected.
+			ShowParticipantDetails(new DataGridViewRow[] { _dgv.Rows[_dgv.Rows.Count - 1] });
 		}
 		public void Edit_mi_Click(object sender, EventArgs e) {
 			DataGridViewRow[] rows = new DataGridViewRow[_dgv.SelectedRows.Count];

@@ -420,9 +420,10 @@ namespace WelviTro.GaltaVo {
       ctr_taskstate_regular.Tag = ctr_taskstate_regular.Checked;
       ctr_taskstate_stopped.Tag = ctr_taskstate_stopped.Checked;
       ctr_taskstate_cancelled.Tag = ctr_taskstate_cancelled.Checked;
-      // The Tag defaults to "00:00", which matches a picker at midnight in its "HH:mm" format. An
-      // unset stop time then does not count as a change.
+      // The Tag defaults to "00:00", and the picker is set to midnight, which shows as "00:00" in
+      // its "HH:mm" format. An unset stop time then does not count as a change.
       ctr_stop_time.Tag = "00:00";
+      ctr_stop_time.Value = ctr_stop_time.Value.Date;
       if (fts.TaskStopAnnouncementTime != null) {
         ctr_stop_time.Value = fts.TaskStopAnnouncementTime.Local_time;
         ctr_stop_time.Tag = fts.TaskStopAnnouncementTime.Local_time.ToString(ctr_stop_time.CustomFormat);
