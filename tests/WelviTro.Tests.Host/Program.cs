@@ -17,7 +17,7 @@ namespace WelviTro.Tests.Host
             object o = Activator.CreateInstance( t );
             try
             {
-                t.GetMethod( args[2] ).Invoke( o, null );
+                t.GetMethod( args[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic ).Invoke( o, null );
                 return 0;
             }
             catch ( TargetInvocationException e )

@@ -61,6 +61,7 @@ namespace WelviTro.Tests
             return Dialogs.Answer( f =>
             {
                 _messages.Add( Dialogs.Text( f ) );
+                if ( f.GetType().Name.Contains( "FileDialog" ) ) return DialogResult.Cancel;
                 if ( fill != null ) fill( f );
                 return Dialogs.Ok( f );
             } );
@@ -83,7 +84,7 @@ namespace WelviTro.Tests
             ProgramFolder.Run( GetType(), nameof( OpenAddSaveNew ) );
         }
 
-        public void OpenAddSaveNew()
+        internal void OpenAddSaveNew()
         {
             string path = Competition();
             FrmXcCompetition frm = Open( path );
@@ -119,7 +120,7 @@ namespace WelviTro.Tests
             ProgramFolder.Run( GetType(), nameof( CheckAndScore ) );
         }
 
-        public void CheckAndScore()
+        internal void CheckAndScore()
         {
             FrmXcCompetition frm = Open( Competition( false ) );
             Fsdb fsdb = Db( frm );
@@ -152,6 +153,70 @@ namespace WelviTro.Tests
             Assert.Equal( "1", ( (XmlElement)xe_task.SelectSingleNode( "FsParticipants/FsParticipant[@id='1']/FsResult" ) ).GetAttribute( "rank" ) );
             Assert.NotNull( xe_task.SelectSingleNode( "FsTaskResults/FsTaskResult[@id='overall']" ) );
             Assert.False( FsTask.Use( xe_task ).IsDirty );
+            using ( Dialogs.Answer( f => DialogResult.No ) ) frm.Close();
+        }
+    
+        [Fact]
+        public void Reports_of_task_competition_category_and_team_as_html_and_pdf()
+        {
+            ProgramFolder.Run( GetType(), nameof( Reports ) );
+        }
+
+        internal void Reports()
+        {
+            string path = Competition();
+            Fsdb fsdb = Fsdb.Open( path );
+            XmlElement xe_comp = fsdb.XE_FsCompetition();
+            CompCategory swiss = new CompCategory( true, 0m ) { Name = "Swiss" };
+            swiss.Selectors.Add( new CompCategorySelector( "nat_code_ioc", CompCategorySelector.Comparators.equals, "SUI" ) );
+            swiss.CreateXml( xe_comp );
+            new CompTeamDefinition { Name = "Nations", AttributeName = "nat_code_ioc", NumberToCount = 1, FirstToCount = 1 }.CreateXml( xe_comp );
+            xe_comp.SetAttribute( "results_prefix", "R" );
+            xe_comp.SetAttribute( "categories", "filter" );
+            xe_comp.SetAttribute( "task_template_file", "templates/Task result.tkr.xsl" );
+            xe_comp.SetAttribute( "comp_template_file", "templates/Competition result.cpr.xsl" );
+            xe_comp.SetAttribute( "comp_team_template_file", "templates/Competition team result.ctr.xsl" );
+            fsdb.Save();
+
+            FrmXcCompetition frm = Open( path );
+            using ( Answer() )
+            {
+                frm.ctr_score_task_Click( null, EventArgs.Empty );
+                Call( frm, "ctr_task_result_mi_Click", null, EventArgs.Empty );
+                Call( frm, "ctr_competition_result_mi_Click", null, EventArgs.Empty );
+            }
+            string results = Path.Combine( _dir, "results" );
+            string task = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Overall_V01.html" ) );
+            Assert.True( task.IndexOf( "Pilot 1" ) < task.IndexOf( "Pilot 2" ) && task.IndexOf( "Pilot 2" ) < task.IndexOf( "Pilot 3" ) );
+            string category = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Swiss_V01.html" ) );
+            Assert.Contains( "Pilot 2", category );
+            Assert.DoesNotContain( "Pilot 3", category );
+            string comp = File.ReadAllText( Path.Combine( results, "R_Swiss_V01.html" ) );
+            Assert.True( comp.IndexOf( "Pilot 1" ) < comp.IndexOf( "Pilot 2" ) );
+            Assert.DoesNotContain( "Pilot 3", comp );
+            string team = File.ReadAllText( Directory.GetFiles( results, "R_Team*.html" ).Single() );
+            Assert.True( team.IndexOf( "SUI" ) < team.IndexOf( "GER" ) );
+
+            WelviTro.FsFsdb.Properties.Settings.Default.OutputPdf = true;
+            WelviTro.FsFsdb.Properties.Settings.Default.OutputHtml = false;
+            using ( Answer() )
+            {
+                Call( frm, "ctr_task_result_mi_Click", null, EventArgs.Empty );
+            }
+            string pdf = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Overall_V01.pdf" ) );
+            Assert.StartsWith( "%PDF", pdf );
+            Assert.Contains( "Pilot 3", pdf );
+
+            // A template that the competition names but that is missing: the user is told, and
+            // cancelling the choice of another writes nothing.
+            Db( frm ).XE_FsCompetition().SetAttribute( "task_template_file", "templates/gone.tkr.xsl" );
+            File.Delete( Path.Combine( results, "T01", "R_T01_Overall_V01.pdf" ) );
+            using ( Answer() )
+            {
+                Call( frm, "ctr_task_result_mi_Click", null, EventArgs.Empty );
+            }
+            Assert.Contains( _messages, m => m.Contains( "gone.tkr.xsl" ) && m.Contains( "not found" ) );
+            Assert.False( File.Exists( Path.Combine( results, "T01", "R_T01_Overall_V01.pdf" ) ) );
             using ( Dialogs.Answer( f => DialogResult.No ) ) frm.Close();
         }
     }

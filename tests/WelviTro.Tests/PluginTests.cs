@@ -22,7 +22,7 @@ namespace WelviTro.Tests
             ProgramFolder.Run( GetType(), nameof( CreateEachFormula ) );
         }
 
-        public void CreateEachFormula()
+        internal void CreateEachFormula()
         {
             foreach ( string id in new[] { "GAP2016", "GAP2023", "GAP2025", "GAP2026", "PWC2016", "PWC2023", "PWC2025" } )
             {
@@ -40,7 +40,7 @@ namespace WelviTro.Tests
             ProgramFolder.Run( GetType(), nameof( EditEachFormula ) );
         }
 
-        public void EditEachFormula()
+        internal void EditEachFormula()
         {
             foreach ( string id in new[] { "GAP2016", "GAP2023", "GAP2025", "GAP2026", "PWC2016", "PWC2023", "PWC2025" } )
             {
@@ -68,7 +68,7 @@ namespace WelviTro.Tests
             ProgramFolder.Run( GetType(), nameof( ScoreWithBothFamilies ) );
         }
 
-        public void ScoreWithBothFamilies()
+        internal void ScoreWithBothFamilies()
         {
             Directory.CreateDirectory( _dir );
             string[] igcs = { TaskBuilder.Igc(), TaskBuilder.Igc( 10, 1.25 ), TaskBuilder.Igc( 4.6 ), null };

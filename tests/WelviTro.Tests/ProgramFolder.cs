@@ -1,6 +1,7 @@
 namespace WelviTro.Tests
 {
     using System;
+    using System.Collections.Generic;
     using System.Diagnostics;
     using System.IO;
     using System.Linq;
@@ -74,6 +75,25 @@ namespace WelviTro.Tests
             var field = f.GetType().GetField( "msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance );
             var buttons = f.Controls.OfType<Button>().Select( b => b.Text );
             return f.Text + ": " + ( field != null ? field.GetValue( f ) : "" ) + " [" + string.Join( ",", buttons.ToArray() ) + "]";
+        }
+
+        /// <summary>
+        /// Answers a file dialog with the given path.
+        /// </summary>
+        public static DialogResult File( Form f, string path )
+        {
+            All( f ).OfType<ComboBox>().First( c => c.DropDownStyle == ComboBoxStyle.DropDown ).Text = path;
+            All( f ).OfType<Button>().First( b => b.Text == "Save" || b.Text == "Open" ).PerformClick();
+            return f.DialogResult;
+        }
+
+        static IEnumerable<Control> All( Control c )
+        {
+            foreach ( Control x in c.Controls )
+            {
+                yield return x;
+                foreach ( Control y in All( x ) ) yield return y;
+            }
         }
 
         public static T Find<T>( Control parent, string name ) where T : Control
