@@ -282,7 +282,7 @@ namespace WelviTro.QuaraVo
             {
                 // The folder plus a backslash is removed wherever it occurs, case-sensitively.
                 // "C:\comp\tracks\a.igc" with "C:\comp" gives "tracks\a.igc".
-                return fileName.Replace( fsdb_path + "\\", "" );
+                return fileName.Replace( fsdb_path + Path.DirectorySeparatorChar, "" );
             }
             else
             {

@@ -14,7 +14,7 @@ namespace WelviTro.Tests
     /// The main window as the program opens it, with a competition of four pilots and one
     /// task; each test runs from the program folder.
     /// </summary>
-    public class MainWindowTests : IDisposable
+    public partial class MainWindowTests : IDisposable
     {
         readonly string _dir = Path.Combine( Path.GetTempPath(), "main_" + Guid.NewGuid().ToString( "N" ) );
         readonly List<string> _messages = new List<string>();
@@ -45,6 +45,8 @@ namespace WelviTro.Tests
         FrmXcCompetition Open( string path )
         {
             Program.LoadNations();
+            // Mono's file dialogs start on the desktop folder and complain when it is missing.
+            Directory.CreateDirectory( Environment.GetFolderPath( Environment.SpecialFolder.Desktop ) );
             WelviTro.FsFsdb.Properties.Settings.Default.OpenResultReports = false;
             WelviTro.FsFsdb.Properties.Settings.Default.OutputPdf = false;
             FrmXcCompetition frm = new FrmXcCompetition( path );
@@ -56,12 +58,16 @@ namespace WelviTro.Tests
             return frm;
         }
 
-        Timer Answer( Action<Form> fill = null )
+        /// <summary>
+        /// Answers the dialogs as a user: fill fills in a dialog before OK; a file dialog gets
+        /// file, or is cancelled.
+        /// </summary>
+        Timer Answer( Action<Form> fill = null, string file = null )
         {
             return Dialogs.Answer( f =>
             {
                 _messages.Add( Dialogs.Text( f ) );
-                if ( f.GetType().Name.Contains( "FileDialog" ) ) return DialogResult.Cancel;
+                if ( f.GetType().Name.Contains( "DialogForm" ) ) return file != null ? Dialogs.File( f, file ) : DialogResult.Cancel;
                 if ( fill != null ) fill( f );
                 return Dialogs.Ok( f );
             } );

@@ -24,10 +24,15 @@ namespace WelviTro.Tests
             psi.RedirectStandardOutput = true;
             using ( Process p = Process.Start( psi ) )
             {
-                string err = p.StandardError.ReadToEnd();
-                p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                Assert.True( p.ExitCode == 0, method + ": " + err );
+                var err = p.StandardError.ReadToEndAsync();
+                var output = p.StandardOutput.ReadToEndAsync();
+                // A dialog that nobody answers would wait for ever.
+                if ( !p.WaitForExit( 180000 ) )
+                {
+                    p.Kill();
+                    Assert.True( false, method + ": did not end within 3 minutes" );
+                }
+                Assert.True( p.ExitCode == 0, method + ": " + err.Result );
             }
         }
     }

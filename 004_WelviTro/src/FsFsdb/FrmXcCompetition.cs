@@ -630,12 +630,12 @@ namespace WelviTro.FsFsdb
 
                     string file_comp_id = fileName.Substring(index_compid + 1, index_last_dot - index_compid - 1);
 
-                    // The first dot is searched only after the last backslash, so dots in folder
-                    // names do not cut the pilot name. In the example the name is "Oliver Twist".
-                    int index_first_dot = fileName.IndexOf(".", fileName.LastIndexOf("\\") + 1);
+                    // The first dot is searched only after the last directory separator, so dots in
+                    // folder names do not cut the pilot name. In the example the name is "Oliver Twist".
+                    int index_first_dot = fileName.IndexOf(".", fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                     String file_name = fileName.Substring(0, index_first_dot);
-                    file_name = file_name.Substring(file_name.LastIndexOf("\\") + 1);
+                    file_name = file_name.Substring(file_name.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                     // The duplicate check compares the raw id strings. "0254" and "254" count as
                     // different here, even though both may parse to the same number.
