@@ -643,30 +643,7 @@ namespace WelviTro.FsGeo
         /// </summary>
         public static List<Geopoint> ReadWptLinesGpsDumpGeoFormat(string[] lines, out string[] bad)
         {
-            List<Geopoint> wps = new List<Geopoint>();
-            List<string> l_bad = new List<string>();
-            foreach (string line in lines)
-            {
-                if (line.Trim().Length == 0 || line.Trim().StartsWith("$"))
-                {
-                    continue;
-                }
-                string[] p = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                try
-                {
-                    if (p.Length < 10) throw new ApplicationException();
-                    Geopoint gp = ParseCoo(p[5] + p[6] + " " + p[7] + " " + p[8], p[1] + p[2] + " " + p[3] + " " + p[4], null, p[9]);
-                    gp.Name = p[0];
-                    gp.Description = string.Join(" ", p, 10, p.Length - 10);
-                    wps.Add(gp);
-                }
-                catch (ApplicationException)
-                {
-                    l_bad.Add(line);
-                }
-            }
-            bad = l_bad.ToArray();
-            return wps;
+            return ReadWptLines(lines, 10, p => ParseCoo(p[5] + p[6] + " " + p[7] + " " + p[8], p[1] + p[2] + " " + p[3] + " " + p[4], null, p[9]), out bad);
         }
 
         /// <summary>
@@ -674,6 +651,14 @@ namespace WelviTro.FsGeo
         /// "NAME 32T 0612345 5123456 1234 Description".
         /// </summary>
         public static List<Geopoint> ReadWptLinesGpsDumpUtmFormat(string[] lines, out string[] bad)
+        {
+            return ReadWptLines(lines, 5, p => ParseCoo(p[2], p[3], p[1], p[4]), out bad);
+        }
+
+        /// <summary>
+        /// The name is the first field and the description all fields after the first n.
+        /// </summary>
+        private static List<Geopoint> ReadWptLines(string[] lines, int n, Func<string[], Geopoint> parse, out string[] bad)
         {
             List<Geopoint> wps = new List<Geopoint>();
             List<string> l_bad = new List<string>();
@@ -686,10 +671,10 @@ namespace WelviTro.FsGeo
                 string[] p = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 try
                 {
-                    if (p.Length < 5) throw new ApplicationException();
-                    Geopoint gp = ParseCoo(p[2], p[3], p[1], p[4]);
+                    if (p.Length < n) throw new ApplicationException();
+                    Geopoint gp = parse(p);
                     gp.Name = p[0];
-                    gp.Description = string.Join(" ", p, 5, p.Length - 5);
+                    gp.Description = string.Join(" ", p, n, p.Length - n);
                     wps.Add(gp);
                 }
                 catch (ApplicationException)

@@ -280,7 +280,7 @@ namespace WelviTro.QuaraVo
                  fsdb_path != null &&
                  fsdb_path.Length > 0 )
             {
-                // The folder plus a backslash is removed wherever it occurs, case-sensitively.
+                // The folder plus a directory separator is removed wherever it occurs, case-sensitively.
                 // "C:\comp\tracks\a.igc" with "C:\comp" gives "tracks\a.igc".
                 return fileName.Replace( fsdb_path + Path.DirectorySeparatorChar, "" );
             }

@@ -39,9 +39,13 @@ namespace WelviTro.Tests
             string wpt = Path.Combine( _dir, "points.wpt" );
             File.WriteAllText( wpt, "$FormatGEO\r\nT01       N 45 00 00.00    E 009 00 00.00    500  Launch\r\n" );
             using ( Answer( null, wpt ) ) Call( uc, "ctr_select_waypoints_file_Click", null, EventArgs.Empty );
+            // the formula chosen from the plug-ins and edited in its own dialog
+            using ( Answer( f => { if ( f.GetType().Name.StartsWith( "FrmGAP" ) ) Dialogs.Find<NumericUpDown>( f, "ctr_Task_nom_dist" ).Value = 88; } ) )
+                Call( uc, "ctr_select_scoring_formula_Click", null, EventArgs.Empty );
             using ( Answer() ) Call( uc, "ctr_save_Click", null, EventArgs.Empty );
 
             Fsdb fsdb = Db( frm );
+            Assert.Equal( "88", ( (XmlElement)fsdb.XE_FsCompetition().SelectSingleNode( "FsScoreFormula" ) ).GetAttribute( "nom_dist" ) );
             Assert.Equal( "Dolomites", fsdb.GetCompAttributes()["location"] );
             Assert.Equal( "points.wpt", fsdb.GetCompAttributes()["waypoints_file"] );
             Assert.True( fsdb.GetCategories().ContainsKey( "Ladies" ) );

@@ -30,7 +30,7 @@ namespace WelviTro.Tests
                 if ( !p.WaitForExit( 180000 ) )
                 {
                     p.Kill();
-                    Assert.True( false, method + ": did not end within 3 minutes" );
+                    Assert.Fail( method + ": did not end within 3 minutes" );
                 }
                 Assert.True( p.ExitCode == 0, method + ": " + err.Result );
             }

@@ -30,12 +30,12 @@ namespace WelviTro.FsFsdb
         {
             int task_id;
             if (!ScoredTaskSelected(out task_id)) return;
-            string template = GetReportTemplate("Select a task result template", Settings.Default.Last_tkr_template,
-                "Task result templates (*.tkr.xsl)|*.tkr.xsl", true, "task_template_file");
             List<string> names;
             List<TextBox> values;
             string ext;
-            if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+            string template = ChooseTemplate("Select a task result template", Settings.Default.Last_tkr_template,
+                "Task result templates (*.tkr.xsl)|*.tkr.xsl", true, "task_template_file", out names, out values, out ext);
+            if (template.Length == 0) return;
             Settings.Default.Last_tkr_template = Path.GetFileName(template);
             RunReport("Task results", pw => ReportAllTaskResults(true, task_id, pw, template, names, values, ext));
         }
@@ -47,12 +47,12 @@ namespace WelviTro.FsFsdb
             string filter_info, filter_name;
             List<int> ids = CompetitionParticipantFilter(out filter_info, out filter_name);
             if (ids == null) return;
-            string template = GetReportTemplate("Select a task result template", Settings.Default.Last_tkr_template,
-                "Task result templates (*.tkr.xsl)|*.tkr.xsl", false, "task_template_file");
             List<string> names;
             List<TextBox> values;
             string ext;
-            if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+            string template = ChooseTemplate("Select a task result template", Settings.Default.Last_tkr_template,
+                "Task result templates (*.tkr.xsl)|*.tkr.xsl", false, "task_template_file", out names, out values, out ext);
+            if (template.Length == 0) return;
             RunReport("Task results", pw => ReportTaskResult(task_id, ids, filter_info, template, names, values, ext, false, filter_name, "", true, pw).Length > 0);
         }
 
@@ -62,12 +62,12 @@ namespace WelviTro.FsFsdb
             if (!ScoredTaskSelected(out task_id)) return;
             FrmTeamReport dlg = new FrmTeamReport(_fsdb);
             if (dlg.ShowDialog(this) != DialogResult.OK) return;
-            string template = GetReportTemplate("Select a task team result template", Settings.Default.Last_ttr_template,
-                "Task team result templates (*.ttr.xsl)|*.ttr.xsl", false, "task_team_template_file");
             List<string> names;
             List<TextBox> values;
             string ext;
-            if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+            string template = ChooseTemplate("Select a task team result template", Settings.Default.Last_ttr_template,
+                "Task team result templates (*.ttr.xsl)|*.ttr.xsl", false, "task_team_template_file", out names, out values, out ext);
+            if (template.Length == 0) return;
             Settings.Default.Last_ttr_template = Path.GetFileName(template);
             RunReport("Task team results", pw => ReportTeamResult(dlg.TeamDefinition, true, false, new int[] { task_id }, template, ext, names, values, true, false, pw).Length > 0);
         }
@@ -76,12 +76,12 @@ namespace WelviTro.FsFsdb
         {
             int[] task_ids = SelectScoredTasks();
             if (task_ids == null) return;
-            string template = GetReportTemplate("Select a competition result template", Settings.Default.Last_cpr_template,
-                "Competition result templates (*.cpr.xsl)|*.cpr.xsl", true, "comp_template_file");
             List<string> names;
             List<TextBox> values;
             string ext;
-            if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+            string template = ChooseTemplate("Select a competition result template", Settings.Default.Last_cpr_template,
+                "Competition result templates (*.cpr.xsl)|*.cpr.xsl", true, "comp_template_file", out names, out values, out ext);
+            if (template.Length == 0) return;
             Settings.Default.Last_cpr_template = Path.GetFileName(template);
             string team_template = "", team_ext = "";
             List<string> team_names = null;
@@ -112,12 +112,12 @@ namespace WelviTro.FsFsdb
             if (task_ids == null) return;
             FrmTeamReport dlg = new FrmTeamReport(_fsdb);
             if (dlg.ShowDialog(this) != DialogResult.OK) return;
-            string template = GetReportTemplate("Select a competition team result template", Settings.Default.Last_ctr_template,
-                "Competition team result templates (*.ctr.xsl)|*.ctr.xsl", false, "comp_team_template_file");
             List<string> names;
             List<TextBox> values;
             string ext;
-            if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+            string template = ChooseTemplate("Select a competition team result template", Settings.Default.Last_ctr_template,
+                "Competition team result templates (*.ctr.xsl)|*.ctr.xsl", false, "comp_team_template_file", out names, out values, out ext);
+            if (template.Length == 0) return;
             Settings.Default.Last_ctr_template = Path.GetFileName(template);
             RunReport("Team results", pw => ReportTeamResult(dlg.TeamDefinition, false, false, task_ids, template, ext, names, values, true, false, pw).Length > 0);
         }
@@ -137,12 +137,12 @@ namespace WelviTro.FsFsdb
                 ids = CompetitionParticipantFilter(out filter_info, out filter_name);
                 if (ids == null) return;
             }
-            string template = GetReportTemplate("Select a competition result template", normalize_1000 ? Settings.Default.Last_lgr_template : Settings.Default.Last_cpr_template,
-                "Competition result templates (*.cpr.xsl)|*.cpr.xsl", false, "comp_template_file");
             List<string> names;
             List<TextBox> values;
             string ext;
-            if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+            string template = ChooseTemplate("Select a competition result template", normalize_1000 ? Settings.Default.Last_lgr_template : Settings.Default.Last_cpr_template,
+                "Competition result templates (*.cpr.xsl)|*.cpr.xsl", false, "comp_template_file", out names, out values, out ext);
+            if (template.Length == 0) return;
             if (normalize_1000) Settings.Default.Last_lgr_template = Path.GetFileName(template);
             string result_id = normalize_1000 ? "league" : filter_info;
             RunReport("Competition results", pw => ReportCompResult(task_ids, ids, result_id, filter_name, "", normalize_1000, CompDiscardFactor(),
@@ -155,12 +155,12 @@ namespace WelviTro.FsFsdb
         {
             try
             {
-                string template = GetReportTemplate("Select a participant list template", Settings.Default.Last_ptl_template,
-                    "Participant list templates (*.ptl.xsl)|*.ptl.xsl", false);
                 List<string> names;
                 List<TextBox> values;
                 string ext;
-                if (template.Length == 0 || !DynamicXslParamDlg(template, out names, out values, out ext)) return;
+                string template = ChooseTemplate("Select a participant list template", Settings.Default.Last_ptl_template,
+                    "Participant list templates (*.ptl.xsl)|*.ptl.xsl", false, null, out names, out values, out ext);
+                if (template.Length == 0) return;
                 Settings.Default.Last_ptl_template = Path.GetFileName(template);
                 string file = GetReportFileName(template, 0, ext.TrimStart('.'), "", null);
                 if (file.Length == 0) return;
@@ -361,6 +361,20 @@ namespace WelviTro.FsFsdb
                 System.Diagnostics.Process.Start(written);
             }
             return written;
+        }
+
+        /// <summary>
+        /// The report template, from the competition's settings or chosen by the user, and the
+        /// values of its parameters; "" when the user cancels.
+        /// </summary>
+        private string ChooseTemplate(string msg, string last_template, string filter, bool check_for_updated_default_templates, string key_name,
+            out List<string> names, out List<TextBox> values, out string ext)
+        {
+            names = null;
+            values = null;
+            ext = "";
+            string template = GetReportTemplate(msg, last_template, filter, check_for_updated_default_templates, key_name);
+            return template.Length > 0 && DynamicXslParamDlg(template, out names, out values, out ext) ? template : "";
         }
 
         /// <summary>
