@@ -60,14 +60,15 @@ namespace WelviTro.Tests
 
         /// <summary>
         /// Answers the dialogs as a user: fill fills in a dialog before OK; a file dialog gets
-        /// file, or is cancelled.
+        /// the next of files, or is cancelled.
         /// </summary>
-        Timer Answer( Action<Form> fill = null, string file = null )
+        Timer Answer( Action<Form> fill = null, params string[] files )
         {
+            Queue<string> next = new Queue<string>( files );
             return Dialogs.Answer( f =>
             {
                 _messages.Add( Dialogs.Text( f ) );
-                if ( f.GetType().Name.Contains( "DialogForm" ) ) return file != null ? Dialogs.File( f, file ) : DialogResult.Cancel;
+                if ( f.GetType().Name.Contains( "DialogForm" ) ) return next.Count > 0 ? Dialogs.File( f, next.Dequeue() ) : DialogResult.Cancel;
                 if ( fill != null ) fill( f );
                 return Dialogs.Ok( f );
             } );
@@ -110,6 +111,10 @@ namespace WelviTro.Tests
                 Call( frm, "ctr_save_competition_Click", null, EventArgs.Empty );
             }
             Assert.Equal( "New Pilot", Fsdb.Open( path ).GetParticipantAttributes( 5 )["name"] );
+
+            // the new pilot is still selected
+            using ( Answer() ) Call( frm, "ctr_participant_delete_Click", null, EventArgs.Empty );
+            Assert.Equal( new[] { "1", "2", "3", "4" }, Db( frm ).Competition_Participants_Get_ids() );
 
             using ( Answer() )
             {
@@ -212,6 +217,16 @@ namespace WelviTro.Tests
             string pdf = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Overall_V01.pdf" ) );
             Assert.StartsWith( "%PDF", pdf );
             Assert.Contains( "Pilot 3", pdf );
+
+            // the participant list, and any template on the whole competition
+            string list = Path.Combine( _dir, "list.html" );
+            using ( Answer( null, Path.Combine( _dir, "templates", "Participants.ptl.xsl" ), list ) )
+                Call( frm, "ctr_participant_list_mi_Click", null, EventArgs.Empty );
+            Assert.Contains( "Pilot 4", File.ReadAllText( Path.ChangeExtension( list, ".pdf" ) ) );
+            string custom = Path.Combine( _dir, "custom.html" );
+            using ( Answer( null, Path.Combine( _dir, "templates", "Participants.ptl.xsl" ), custom ) )
+                Call( frm, "ctr_reports_xsl_Click", null, EventArgs.Empty );
+            Assert.True( File.Exists( Path.ChangeExtension( custom, ".pdf" ) ) );
 
             // A template that the competition names but that is missing: the user is told, and
             // cancelling the choice of another writes nothing.
