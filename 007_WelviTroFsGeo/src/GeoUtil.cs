@@ -551,8 +551,8 @@ namespace WelviTro.FsGeo
         }
 
         /// <summary>
-        /// Where the track segment p0-p1 crosses the goal line, with the time interpolated between
-        /// the two fixes (UTC, offset 0). Null when it does not cross.
+        /// Where the track segment p0-p1 crosses the goal line, with the time (UTC, offset 0) and
+        /// the GPS altitude interpolated between the two fixes. Null when it does not cross.
         /// </summary>
         public static Geopoint GetLineCrossingGpsTime(Geopoint prev_tp, Geopoint goal, int radius, Geopoint p0, Geopoint p1)
         {
@@ -577,6 +577,7 @@ namespace WelviTro.FsGeo
             }
             Geopoint gp = new Geopoint(zone, letter, c.x + t * (d.x - c.x), c.y + t * (d.y - c.y));
             gp.Time = InterpolatedTime(p0, p1, t);
+            gp.GpsAltitude = (short)Math.Round(p0.GpsAltitude + t * (p1.GpsAltitude - p0.GpsAltitude));
             return gp;
         }
 

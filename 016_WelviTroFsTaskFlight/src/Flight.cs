@@ -824,7 +824,7 @@ namespace WelviTro.FsTaskFlight
 						if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p1, tp.Geopoint, p1, tp.Radius);
 						
 
-if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
+if (c.CrossingPoint != null) { c.CrossingPoint.Time = c.Time; c.CrossingPoint.GpsAltitude = p1.GpsAltitude; }
 					}
 				}
 				// This HACK is used when 2 GPS points have same position for cylinder
@@ -864,7 +864,9 @@ if (c.CrossingPoint != null) c.CrossingPoint.Time = c.Time;
 					if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p0, tp.Radius);
 					// And then handle last crossing points
 					if (c.CrossingPoint == null) c.CrossingPoint = FsGeo.Alhazen.WptShortcut(p1, tp.Geopoint, p1, tp.Radius);
-					if (c.CrossingPoint != null)  c.CrossingPoint.Time = c.Time;
+					// The point on the cylinder has no altitude of its own: it takes that of the fix
+					// after the crossing (the altitude at ESS).
+					if (c.CrossingPoint != null) { c.CrossingPoint.Time = c.Time; c.CrossingPoint.GpsAltitude = p1.GpsAltitude; }
 				}
 
 

@@ -101,9 +101,9 @@ namespace WelviTro.Tests
                 }
                 else
                 {
-                    // by the height above goal at ESS, which these pilots do not have
-                    Assert.Equal( 0, r( 1, "arrival_points" ) );
-                    Assert.Equal( 0, r( 2, "arrival_points" ) );
+                    // by the height above goal at ESS: both arrive 500 m above it
+                    Assert.Equal( r( 1, "arrival_points" ), r( 2, "arrival_points" ) );
+                    Assert.InRange( r( 1, "arrival_points" ), 1, ap_arrival - 1 );
                 }
                 Assert.Equal( 0, r( 3, "arrival_points" ) );
             }
