@@ -39,6 +39,7 @@ namespace WelviTro.Tests
             string wpt = Path.Combine( _dir, "points.wpt" );
             File.WriteAllText( wpt, "$FormatGEO\r\nT01       N 45 00 00.00    E 009 00 00.00    500  Launch\r\n" );
             using ( Answer( null, wpt ) ) Call( uc, "ctr_select_waypoints_file_Click", null, EventArgs.Empty );
+            using ( Answer( null, Path.Combine( _dir, "templates", "Task result.tkr.xsl" ) ) ) Call( uc, "ctr_setTaskResultTemplate_Click", null, EventArgs.Empty );
             // the formula chosen from the plug-ins and edited in its own dialog
             using ( Answer( f => { if ( f.GetType().Name.StartsWith( "FrmGAP" ) ) Dialogs.Find<NumericUpDown>( f, "ctr_Task_nom_dist" ).Value = 88; } ) )
                 Call( uc, "ctr_select_scoring_formula_Click", null, EventArgs.Empty );
@@ -48,6 +49,7 @@ namespace WelviTro.Tests
             Assert.Equal( "88", ( (XmlElement)fsdb.XE_FsCompetition().SelectSingleNode( "FsScoreFormula" ) ).GetAttribute( "nom_dist" ) );
             Assert.Equal( "Dolomites", fsdb.GetCompAttributes()["location"] );
             Assert.Equal( "points.wpt", fsdb.GetCompAttributes()["waypoints_file"] );
+            Assert.Equal( Path.Combine( "templates", "Task result.tkr.xsl" ), fsdb.GetCompAttributes()["task_template_file"] );
             Assert.True( fsdb.GetCategories().ContainsKey( "Ladies" ) );
             Assert.Equal( "nat_code_ioc", fsdb.GetTeamDefinitions()["Nations"].AttributeName );
             using ( Dialogs.Answer( f => DialogResult.No ) ) frm.Close();

@@ -123,6 +123,14 @@ namespace WelviTro.Tests
             Assert.Empty( Db( frm ).GetTaskIds() );
             Assert.Empty( Db( frm ).Competition_Participants_Get_ids() );
             using ( Dialogs.Answer( f => DialogResult.No ) ) frm.Close();
+
+            // the next start offers the last competition
+            FrmXcCompetition next = new FrmXcCompetition( null );
+            next.Show();
+            LinkLabel last = Dialogs.Find<LinkLabel>( next, "ctr_link_last" );
+            Assert.True( last.Visible );
+            Assert.Equal( "comp", last.Text );
+            next.Close();
         }
 
         [Fact]
