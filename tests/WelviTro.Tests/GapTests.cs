@@ -125,6 +125,20 @@ namespace WelviTro.Tests
         }
 
         [Fact]
+        public void Distance_points_by_difficulty_give_half_linear_and_half_by_where_others_landed()
+        {
+            Fsdb fsdb = Competition( _dir, "<FsTaskState/>", new[] { TaskBuilder.Igc(), TaskBuilder.Igc( 4.6 ), TaskBuilder.Igc( 1 ), null } );
+            ( (XmlElement)fsdb.XE_FsTask( 1 ).SelectSingleNode( "FsScoreFormula" ) ).SetAttribute( "use_difficulty_for_distance_points", "1" );
+            Assert.Null( Score( fsdb, 1 ) );
+            double available = Param( fsdb, 1, "available_points_distance" );
+            Assert.Equal( available, Result( fsdb, 1, 1 )["distance_points"], 0 );
+            // the farthest of those landing out has passed all the difficulty
+            Assert.Equal( available * ( 0.5 * ( 19.03 - 5.0 ) / 19.03 + 0.5 ), Result( fsdb, 1, 2 )["distance_points"], 0 );
+            double linear = 0.5 * ( 19.03 - 8.6 ) / 19.03;
+            Assert.InRange( Result( fsdb, 1, 3 )["distance_points"], available * ( linear + 0.25 ), available * ( linear + 0.49 ) );
+        }
+
+        [Fact]
         public void Penalty_is_taken_off_the_points()
         {
             Fsdb fsdb = Competition( _dir, "<FsTaskState/>", FourPilots );
