@@ -473,10 +473,6 @@ namespace WelviTro.FsSfGAP2
         }
 
         /// <summary>
-        /// Launch, distance and time validity, and the day quality, their product; a day
-        /// quality set in the formula is used as it is. Distances in km, times in hours.
-        /// </summary>
-        /// <summary>
         /// Linear distance points; with difficulty, half of them linear and half by the difficulty
         /// of the 100 m chunks up to where the pilot landed (pilots landing within the look-ahead).
         /// </summary>
@@ -493,31 +489,36 @@ namespace WelviTro.FsSfGAP2
             int best_chunk = (int)(sp.Best_dist / 100.0);
             int look_ahead = Math.Max(30, (int)Math.Round(30 * sp.Best_dist / 1000.0 / flying.Length));
             int[] landed = new int[best_chunk + 1];
-            Participant[] landed_out = flying.Where(p => p.Status != TaskParticipant.TaskStatus.GOAL).ToArray();
-            foreach (Participant p in landed_out)
+            foreach (Participant p in flying.Where(p => p.Status != TaskParticipant.TaskStatus.GOAL))
             {
                 landed[(int)(p.Result.Distance / 100.0)]++;
             }
-            double[] difficulty = new double[best_chunk + 1];
+            // the difficulty of the chunks up to and including each one
+            double[] cumulative = new double[best_chunk + 1];
             for (int i = 0; i <= best_chunk; i++)
             {
+                cumulative[i] = i > 0 ? cumulative[i - 1] : 0.0;
                 for (int j = i; j < Math.Min(i + look_ahead, best_chunk + 1); j++)
                 {
-                    difficulty[i] += landed[j];
+                    cumulative[i] += landed[j];
                 }
             }
-            double sum = difficulty.Sum();
+            double sum = cumulative[best_chunk];
             foreach (Participant p in flying)
             {
                 double diff = 0.5;
                 if (p.Status != TaskParticipant.TaskStatus.GOAL && sum > 0)
                 {
-                    diff = difficulty.Take((int)(p.Result.Distance / 100.0) + 1).Sum() / (2 * sum);
+                    diff = cumulative[(int)(p.Result.Distance / 100.0)] / (2 * sum);
                 }
                 p.Result.Distance_points = sp.Available_points_distance * (0.5 * p.Result.Distance / sp.Best_dist + diff);
             }
         }
 
+        /// <summary>
+        /// Launch, distance and time validity, and the day quality, their product; a day
+        /// quality set in the formula is used as it is. Distances in km, times in hours.
+        /// </summary>
         private static void CalculateDayQuality(ref FsTaskScoreParams sp, ScoreFormulaParameter sfg, Participant[] flying)
         {
             double lvr = Math.Min(1.0, sp.No_of_pilots_flying / (sp.No_of_pilots_present * (double)sfg.Nom_launch));
