@@ -611,7 +611,11 @@ namespace WelviTro.FsFsdb
 			SetStatusBarText(ctr_UcTasks.StatusBarText);
         }
 
-        private bool ScoreTask(Fsdb fsdb, XmlElement xe_task, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker)
+        /// <summary>
+        /// The task's formula, created with the competition's sanctioning and discipline and the
+        /// tracklog options.
+        /// </summary>
+        internal static ISf TaskSf(Fsdb fsdb, XmlElement xe_form)
         {
 			int fai_sanctioning = 0;
 			Dictionary<string, string> comp_attributes = fsdb.GetCompAttributes();
@@ -626,13 +630,17 @@ namespace WelviTro.FsFsdb
 			// Unlike the task dialog, a missing or empty discipline here means not paraglider.
 			bool isPg = comp_attributes.ContainsKey("discipline") &&
 				comp_attributes["discipline"].Equals("pg");
-			XmlElement xe_form = (XmlElement)xe_task.SelectSingleNode("FsScoreFormula");
-			ISf sf = ScoringFormulaFactory.GetSf(xe_form.GetAttribute("id"), xe_form,
+			return ScoringFormulaFactory.GetSf(xe_form.GetAttribute("id"), xe_form,
 				Properties.Settings.Default.UseTracklogFilter,
 				Properties.Settings.Default.UseLegacyLandingDetection,
 				Properties.Settings.Default.IgnoreMissingTracklogpointsInsideFirstTurnpoint,
 				Properties.Settings.Default.CreateTimeGraphFile,
 				fai_sanctioning, isPg);
+        }
+
+        private bool ScoreTask(Fsdb fsdb, XmlElement xe_task, WelviTro.QuaraVo.Progress.ProgressWorker progressWorker)
+        {
+			ISf sf = TaskSf(fsdb, (XmlElement)xe_task.SelectSingleNode("FsScoreFormula"));
 
             // The stopped-task step may rewrite max_time_en_route in the task definition, so it
             // must run before score parameters are set and the task is cloned.

@@ -80,7 +80,6 @@ namespace WelviTro.FsFsdb
             if (fsdb != _fsdb || !Participants_uptodate)
             {
                 _participants = null;
-                _task_lists.Clear();
             }
             _fsdb = fsdb;
             Participants_uptodate = true;
@@ -188,13 +187,7 @@ namespace WelviTro.FsFsdb
                 MessageBox.Show(this, "The task has no scoring formula.", Program.Name(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            Dictionary<string, string> comp = _fsdb.GetCompAttributes();
-            int fai = 0;
-            if (comp.ContainsKey("fai_sanctioning")) int.TryParse(comp["fai_sanctioning"], out fai);
-            bool is_pg = !comp.ContainsKey("discipline") || comp["discipline"] == "pg";
-            ISf sf = ScoringFormulaFactory.GetSf(xe_sf.GetAttribute("id"), xe_sf, Settings.Default.UseTracklogFilter,
-                Settings.Default.UseLegacyLandingDetection, Settings.Default.IgnoreMissingTracklogpointsInsideFirstTurnpoint,
-                Settings.Default.CreateTimeGraphFile, fai, is_pg);
+            ISf sf = FrmXcCompetition.TaskSf(_fsdb, xe_sf);
             FsTaskDefinition td = FsTaskDefinition.Create((XmlElement)xe_task.SelectSingleNode("FsTaskDefinition"), sf.GetScoreFormulaParameter());
             XmlElement xe_ts = xe_task.SelectSingleNode("FsTaskState") as XmlElement;
             FsTaskState ts = xe_ts != null ? new FsTaskState(xe_ts) : new FsTaskState();
