@@ -87,6 +87,11 @@ namespace WelviTro.Tests
             } ) )
                 Call( frm, "ctr_consolidate_gliders_Click", null, EventArgs.Empty );
             Assert.Equal( "Glider One", Db( frm ).GetParticipantAttributes( 1 )["glider"] );
+            // the Competition tab edits the consolidated copy, which File > Save writes
+            Dialogs.Find<TextBox>( frm.ctr_UcCompetition, "ctr_location" ).Text = "Dolomites";
+            using ( Answer() ) Call( frm.ctr_UcCompetition, "ctr_save_Click", null, EventArgs.Empty );
+            using ( Answer() ) Call( frm, "ctr_save_competition_Click", null, EventArgs.Empty );
+            Assert.Equal( "Dolomites", Fsdb.Open( path ).GetCompAttributes()["location"] );
 
             // the competition's categories and teams as a template, into a new competition
             Fsdb fsdb = Db( frm );
@@ -148,10 +153,14 @@ namespace WelviTro.Tests
             // tasks from another competition
             using ( Answer() ) Call( frm, "ctr_save_competition_Click", null, EventArgs.Empty );
             Fsdb other = GapTests.Competition( Path.Combine( _dir, "o" ), "<FsTaskState/>", new[] { TaskBuilder.Igc(), null, null, null }, new[] { TaskBuilder.Igc(), null, null, null } );
+            other.SetParticipant( 9, "Other Pilot", null, "Glider", "", "", false, "AUT", "", null, null );
             string other_path = Path.Combine( _dir, "o", "other.fsdb" );
             other.SaveAs( other_path, true );
             using ( Answer( null, other_path ) ) Call( frm, "ctr_import_tasks_from_fsdb_Click", null, EventArgs.Empty );
             Assert.True( fsdb.GetTaskIds().Length >= 2 );
+            // the imported pilot is on the Tasks tab, to be given flight data
+            uc.Init( fsdb, fsdb.GetTaskIds().Last() );
+            Assert.Contains( pilots.Rows.Cast<DataGridViewRow>(), r => ( (TaskParticipant)r.Tag ).ParticipantId == 9 );
             using ( Dialogs.Answer( f => DialogResult.No ) ) frm.Close();
         }
 

@@ -105,6 +105,10 @@ namespace WelviTro.Tests
                 Call( frm, "ctr_participant_add_Click", null, EventArgs.Empty );
             }
             Assert.Equal( "New Pilot", Db( frm ).GetParticipantAttributes( 5 )["name"] );
+            // the Tasks tab, selected next, lists the new pilot
+            ( (TabControl)frm.Controls.Find( "tabControl", true )[0] ).SelectedIndex = 2;
+            Assert.Contains( Dialogs.Find<DataGridView>( frm.ctr_UcTasks, "ctr_pilots" ).Rows.Cast<DataGridViewRow>(), r => ( (TaskParticipant)r.Tag ).ParticipantId == 5 );
+            ( (TabControl)frm.Controls.Find( "tabControl", true )[0] ).SelectedIndex = 1;
 
             using ( Answer() )
             {
@@ -172,6 +176,36 @@ namespace WelviTro.Tests
             Assert.Equal( "1", ( (XmlElement)xe_task.SelectSingleNode( "FsParticipants/FsParticipant[@id='1']/FsResult" ) ).GetAttribute( "rank" ) );
             Assert.NotNull( xe_task.SelectSingleNode( "FsTaskResults/FsTaskResult[@id='overall']" ) );
             Assert.False( FsTask.Use( xe_task ).IsDirty );
+
+            // a new task: turnpoints added from the waypoints show without a distance until ES is
+            // set, then the task is saved. The dialog is filled from its own message loop, so that
+            // the timer answers the dialogs it opens.
+            File.WriteAllText( Path.Combine( _dir, "points.wpt" ), "$FormatGEO\r\nT01       N 45 00 00.00    E 009 00 00.00    500  Launch\r\nT02       N 45 00 00.00    E 009 08 00.00    500  East\r\n" );
+            fsdb.XE_FsCompetition().SetAttribute( "waypoints_file", "points.wpt" );
+            string[] rows = null;
+            bool filling = false;
+            using ( Dialogs.Answer( f =>
+            {
+                if ( f.GetType().Name != "FrmTask" ) { _messages.Add( Dialogs.Text( f ) ); return Dialogs.Ok( f ); }
+                if ( filling ) return DialogResult.None;
+                filling = true;
+                f.BeginInvoke( (Action)( () =>
+                {
+                    ListBox tps = Dialogs.Find<ListBox>( f, "ctr_TurnPointsList" ), wps = Dialogs.Find<ListBox>( f, "ctr_WayPointsList" );
+                    for ( int i = 0; i < 2; i++ ) { wps.SelectedIndex = i; Call( f, "ctr_add_turnpoint_Click", null, EventArgs.Empty ); }
+                    rows = tps.Items.Cast<object>().Select( o => o.ToString() ).ToArray();
+                    Dialogs.Find<NumericUpDown>( f, "ctr_SS" ).Value = 1;
+                    Dialogs.Find<NumericUpDown>( f, "ctr_ES" ).Value = 2;
+                    Call( f, "ctr_add_startgate_Click", null, EventArgs.Empty );
+                    Dialogs.Ok( f );
+                } ) );
+                return DialogResult.None;
+            } ) )
+                frm.ctr_new_task_Click( null, EventArgs.Empty );
+            Assert.DoesNotContain( _messages, m => m.Contains( "Exception" ) );
+            Assert.Equal( 2, rows.Length );
+            Assert.DoesNotContain( "km", rows[1] );
+            Assert.Equal( 2, FsTask.Use( fsdb.XE_FsTask( 2 ) ).Td.Turnpoints.Count );
             using ( Dialogs.Answer( f => DialogResult.No ) ) frm.Close();
         }
     

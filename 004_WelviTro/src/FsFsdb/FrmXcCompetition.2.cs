@@ -362,6 +362,9 @@ namespace WelviTro.FsFsdb
                 if (glidersNamesDialog.ShowDialog(this) != DialogResult.OK)
                     return;
                 _fsdb = fsdbCopy;
+                _fsdb.Fsdb_changed += _fsdb_Fsdb_changed;
+                ctr_UcCompetition.Init(_fsdb);
+                ctr_UcTasks.Init(_fsdb, 0);
                 // The view is refreshed only when the dialog left changes that are not yet saved.
                 if (!_fsdb.Xdoc_saved)
                 {
@@ -418,7 +421,7 @@ namespace WelviTro.FsFsdb
                     // The tasks page is rebuilt when another page has changed task-relevant data.
                     // The flags are cleared afterwards so the next visit only refreshes the
                     // selected task.
-                    if (ctr_UcTasks.NotInit || ctr_UcCompetition.TaskStateChanged || _ph.TaskStateChanged)
+                    if (ctr_UcTasks.NotInit || !ctr_UcTasks.Participants_uptodate || ctr_UcCompetition.TaskStateChanged || _ph.TaskStateChanged)
                     {
                         ctr_UcTasks.Init(_fsdb, 0);
                         ctr_UcCompetition.TaskStateChanged = false;

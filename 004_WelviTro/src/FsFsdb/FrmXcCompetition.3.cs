@@ -719,6 +719,7 @@ namespace WelviTro.FsFsdb
                 _ph.NotInit = false;
                 ctr_UcTasks.NotInit = false;
                 ctr_UcCompetition.Init(_fsdb);
+                ctr_UcTasks.Participants_uptodate = false;
                 ctr_UcTasks.Init(_fsdb);
                 _ph.InitParticipantsGridView(_fsdb);
                 ctr_save_competition.Enabled = true;

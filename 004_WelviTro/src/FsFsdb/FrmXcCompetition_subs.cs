@@ -675,7 +675,10 @@ namespace WelviTro.FsFsdb
 
 			if (!bOK)
 			{
-                MessageBox.Show(err_msg, Program.Name(), MessageBoxButtons.OK,
+                if (progressWorker != null)
+                    progressWorker.ShowErrorMessageBox(err_msg, Program.Name());
+                else
+                    MessageBox.Show(err_msg, Program.Name(), MessageBoxButtons.OK,
 					MessageBoxIcon.Error);
 			}
 			else

@@ -475,9 +475,6 @@ namespace WelviTro.FsFsdb {
 			// get updated list of participants as it was read when competition file was loaded
 			CompParticipant[] cps = CompParticipant.CompParticipants(_fsdb, Settings.Default.Nations);
 
-			// update control in lower right corner
-			_frm_xc.SetStatusBarText(this.StatusBarText);
-
 			int sel_row = -1;
 			int sortedIdIdx = -1;
 			SortOrder sortOrder = _dgv.SortOrder;
@@ -493,6 +490,7 @@ namespace WelviTro.FsFsdb {
 			// With no participants, only the standard columns are kept.
 			if (cps.Length == 0) {
 				// no participants, include pre defined columns
+				_frm_xc.SetStatusBarText(this.StatusBarText);
 				return;
 			}
 			// custom attributes (detected when competition was loaded - see GetParticipantsCustomAttributeNames in .Open)
@@ -506,6 +504,8 @@ namespace WelviTro.FsFsdb {
 				int j = _dgv.Rows.Add(cps[i].Properties);
 				_dgv.Rows[j].Tag = cps[i];
 			}
+			// update control in lower right corner, after the rows are refilled
+			_frm_xc.SetStatusBarText(this.StatusBarText);
 			if (sortOrder != SortOrder.None) {
 				_dgv.Sort(_dgv.Columns[sortedIdIdx],
 					sortOrder == SortOrder.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending);

@@ -662,9 +662,9 @@ namespace WelviTro.GaltaVo {
       for (int idx = 0; idx < tp_list.Count; idx++) {
         TpListEntry tple = (TpListEntry)lbx.Items[idx];
         // td holds metres per turnpoint. For example, 12345 m shows as "    12.3km" after the
-        // two-character row number.
-        double d = td[idx] / 1000;
-        string tpdist = (idx + 1).ToString().PadLeft(2) + " " + string.Format("{0:#0.0}km", d).PadLeft(8);
+        // two-character row number. td is empty while there is no route (ES not set): no distance.
+        string km = (idx < td.Length) ? string.Format("{0:#0.0}km", td[idx] / 1000) : "";
+        string tpdist = (idx + 1).ToString().PadLeft(2) + " " + km.PadLeft(8);
         string desc_tp = "";
         // SS and ES are 1-based, so the marker goes on index ss-1 and es-1. Open tasks show no
         // markers even if old values remain in the controls.
