@@ -67,7 +67,10 @@ namespace WelviTro.FsSfGAP2
                     points[int.Parse(xe_r.GetAttribute("id"))] = p;
                 }
                 task_points[task_id] = points;
-                winner_points[task_id] = points.Count > 0 ? points.Values.Max() : 0.0;
+                // The task's validity is its winner's points among all its pilots, so that a
+                // filter does not change the points a pilot counts.
+                winner_points[task_id] = xe_task.SelectNodes("FsParticipants/FsParticipant/FsResult").Cast<XmlElement>()
+                    .Select(xe => { double w; Util.ParseDouble(xe.GetAttribute("points"), out w); return w; }).DefaultIfEmpty(0.0).Max();
             }
 
             List<CompParticipant> cps = new List<CompParticipant>();
@@ -152,7 +155,8 @@ namespace WelviTro.FsSfGAP2
         }
 
         /// <summary>
-        /// Team results: pilots grouped by the team attribute ("ca:" names a custom attribute);
+        /// Team results: pilots grouped by the team attribute (a participant attribute, else a
+        /// custom attribute, named with or without "ca:");
         /// in each task the team counts the points of its pilots from place FirstToCount on,
         /// NumberToCount of them. With task_only the result goes to the first task.
         /// </summary>
@@ -167,9 +171,10 @@ namespace WelviTro.FsSfGAP2
                 {
                     team = fsdb.Competition_Participant_CustomAttribute_Get(pid, teamDef.AttributeName.Substring(3));
                 }
-                else
+                else if (!fsdb.GetParticipantAttributes(pid).TryGetValue(teamDef.AttributeName, out team))
                 {
-                    fsdb.GetParticipantAttributes(pid).TryGetValue(teamDef.AttributeName, out team);
+                    // the team dialog names a custom attribute without the prefix
+                    team = fsdb.Competition_Participant_CustomAttribute_Get(pid, teamDef.AttributeName);
                 }
                 if (string.IsNullOrEmpty(team)) continue;
                 if (!teams.ContainsKey(team)) teams[team] = new List<int>();

@@ -1,8 +1,8 @@
 // Stand-in for the HtmlRenderer.PdfSharp package (HTML to PDF), which no registry here serves.
 // Only the members that the report code calls: PdfGenerator.GeneratePdf, PageSize and
 // PdfDocument.Save. The HTML is laid out as text: block elements and table rows start lines,
-// table cells are set in columns, and the pages are written as a PDF with the standard Courier
-// font.
+// table cells are set in columns (a table wider than the page in a smaller font, so that every
+// column shows), and the pages are written as a PDF with the standard Courier font.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,7 +28,7 @@ namespace PdfSharp.Pdf
     {
         internal const int FontSize = 8;
         internal const int LineHeight = 10;
-        internal readonly List<List<string>> Pages = new List<List<string>>();
+        internal readonly List<List<KeyValuePair<double, string>>> Pages = new List<List<KeyValuePair<double, string>>>();
         internal double Width, Height;
 
         public void Save(string path)
@@ -38,13 +38,16 @@ namespace PdfSharp.Pdf
             objects.Add(null);
             objects.Add("<< /Type /Font /Subtype /Type1 /BaseFont /Courier /Encoding /WinAnsiEncoding >>");
             List<int> kids = new List<int>();
-            foreach (List<string> page in Pages)
+            foreach (List<KeyValuePair<double, string>> page in Pages)
             {
                 StringBuilder content = new StringBuilder();
-                content.AppendFormat(CultureInfo.InvariantCulture, "BT /F1 {0} Tf {1} TL 36 {2:0} Td\n", FontSize, LineHeight, Height - 40);
-                foreach (string line in page)
+                content.AppendFormat(CultureInfo.InvariantCulture, "BT 36 {0:0} Td\n", Height - 40);
+                double size = 0;
+                foreach (KeyValuePair<double, string> line in page)
                 {
-                    content.Append('(').Append(line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
+                    // each line has its font size (key), set when it changes
+                    if (line.Key != size) content.AppendFormat(CultureInfo.InvariantCulture, "/F1 {0:0.##} Tf {1:0.##} TL\n", size = line.Key, size * LineHeight / FontSize);
+                    content.Append('(').Append(line.Value.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
                 }
                 content.Append("ET");
                 string stream = content.ToString();
@@ -95,23 +98,22 @@ namespace HtmlRenderer.PdfSharp
             int chars = (int)((doc.Width - 72) / (PdfDocument.FontSize * 0.6));
             int lines_per_page = (int)((doc.Height - 80) / PdfDocument.LineHeight);
 
-            List<string> lines = new List<string>();
+            List<KeyValuePair<double, string>> lines = new List<KeyValuePair<double, string>>();
             foreach (object block in Layout(Regex.Replace(html, @"<(head|style|script)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase)))
             {
                 List<string[]> rows = block as List<string[]>;
                 if (rows == null)
                 {
                     string text = (string)block;
-                    for (int i = 0; i < text.Length; i += chars) lines.Add(text.Substring(i, Math.Min(chars, text.Length - i)));
+                    for (int i = 0; i < text.Length; i += chars) lines.Add(new KeyValuePair<double, string>(PdfDocument.FontSize, text.Substring(i, Math.Min(chars, text.Length - i))));
                     continue;
                 }
                 int cols = rows.Max(r => r.Length);
                 int[] widths = Enumerable.Range(0, cols).Select(c => rows.Max(r => c < r.Length ? r[c].Length : 0)).ToArray();
-                foreach (string[] r in rows)
-                {
-                    string line = string.Join("  ", r.Select((cell, c) => cell.PadRight(widths[c])).ToArray()).TrimEnd();
-                    lines.Add(line.Length > chars ? line.Substring(0, chars) : line);
-                }
+                List<string> table = rows.Select(r => string.Join("  ", r.Select((cell, c) => cell.PadRight(widths[c])).ToArray()).TrimEnd()).ToList();
+                // a table wider than the page gets a smaller font, so that every column shows
+                double size = Math.Min(PdfDocument.FontSize, (double)PdfDocument.FontSize * chars / table.Max(l => l.Length));
+                lines.AddRange(table.Select(l => new KeyValuePair<double, string>(size, l)));
             }
             for (int i = 0; i < Math.Max(1, lines.Count); i += lines_per_page)
             {

@@ -25,10 +25,10 @@ namespace WelviTro.Tests
             if ( Directory.Exists( _dir ) ) Directory.Delete( _dir, true );
         }
 
-        string Competition( bool checked_tracklogs = true )
+        string Competition( bool checked_tracklogs = true, params string[][] more_tasks )
         {
             Directory.CreateDirectory( _dir );
-            Fsdb fsdb = GapTests.Competition( _dir, "<FsTaskState/>", new[] { TaskBuilder.Igc(), TaskBuilder.Igc( 10, 1.25 ), TaskBuilder.Igc( 4.6 ), null } );
+            Fsdb fsdb = GapTests.Competition( _dir, "<FsTaskState/>", new[] { new[] { TaskBuilder.Igc(), TaskBuilder.Igc( 10, 1.25 ), TaskBuilder.Igc( 4.6 ), null } }.Concat( more_tasks ).ToArray() );
             if ( !checked_tracklogs )
             {
                 XmlElement xe = (XmlElement)fsdb.XE_FsTask( 1 ).SelectSingleNode( "FsParticipants" );
@@ -217,10 +217,14 @@ namespace WelviTro.Tests
 
         internal void Reports()
         {
-            string path = Competition();
+            // a second task that a German pilot wins
+            string path = Competition( true, new[] { TaskBuilder.Igc( 4.6 ), null, null, TaskBuilder.Igc() } );
             Fsdb fsdb = Fsdb.Open( path );
             XmlElement xe_comp = fsdb.XE_FsCompetition();
-            CompCategory swiss = new CompCategory( true, 0m ) { Name = "Swiss" };
+            xe_comp.SetAttribute( "ftv_factor", "0.25" );
+            // a glider name that makes the task result wider than a PDF page
+            ( (XmlElement)xe_comp.SelectSingleNode( "FsParticipants/FsParticipant[@id='3']" ) ).SetAttribute( "glider", "Advance Omega ULS 2 Competition" );
+            CompCategory swiss = new CompCategory( true, 0.25m ) { Name = "Swiss" };
             swiss.Selectors.Add( new CompCategorySelector( "nat_code_ioc", CompCategorySelector.Comparators.equals, "SUI" ) );
             swiss.CreateXml( xe_comp );
             new CompTeamDefinition { Name = "Nations", AttributeName = "nat_code_ioc", NumberToCount = 1, FirstToCount = 1 }.CreateXml( xe_comp );
@@ -234,11 +238,24 @@ namespace WelviTro.Tests
             FrmXcCompetition frm = Open( path );
             using ( Answer() )
             {
+                frm.ctr_UcTasks.Init( Db( frm ), 2 );
+                frm.ctr_score_task_Click( null, EventArgs.Empty );
+                frm.ctr_UcTasks.Init( Db( frm ), 1 );
                 frm.ctr_score_task_Click( null, EventArgs.Empty );
                 Call( frm, "ctr_task_result_mi_Click", null, EventArgs.Empty );
                 Call( frm, "ctr_competition_result_mi_Click", null, EventArgs.Empty );
+                Call( frm, "ctr_competition_result_norm1000_mi_Click", null, EventArgs.Empty );
             }
+            // the team of a custom attribute, chosen in the team dialog
+            using ( Answer( f => { if ( f is FrmTeamReport ) Dialogs.Find<ListBox>( f, "ctr_attributes" ).SelectedItem = "team"; }, Path.Combine( _dir, "templates", "Task team result.ttr.xsl" ) ) )
+                Call( frm, "ctr_task_team_report_mi_Click", null, EventArgs.Empty );
+            Assert.Equal( 2, Db( frm ).XE_FsTask( 1 ).SelectNodes( "FsTeamResults/FsTeamResult/FsTeam" ).Count );
+            // a pilot's total is the same whichever pilots a filter shows
+            XmlNode comp_results = Db( frm ).XE_FsCompetition().SelectSingleNode( "FsCompetitionResults" );
+            Assert.Equal( ( (XmlElement)comp_results.SelectSingleNode( "FsCompetitionResult[@id='overall']/FsParticipant[@id='1']" ) ).GetAttribute( "points" ),
+                ( (XmlElement)comp_results.SelectSingleNode( "FsCompetitionResult[@title='Swiss']/FsParticipant[@id='1']" ) ).GetAttribute( "points" ) );
             string results = Path.Combine( _dir, "results" );
+            Assert.True( File.Exists( Path.Combine( results, "R_Overall_V01.html" ) ) && File.Exists( Path.Combine( results, "R_League_V01.html" ) ) );
             string task = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Overall_V01.html" ) );
             Assert.True( task.IndexOf( "Pilot 1" ) < task.IndexOf( "Pilot 2" ) && task.IndexOf( "Pilot 2" ) < task.IndexOf( "Pilot 3" ) );
             string category = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Swiss_V01.html" ) );
@@ -259,6 +276,7 @@ namespace WelviTro.Tests
             string pdf = File.ReadAllText( Path.Combine( results, "T01", "R_T01_Overall_V01.pdf" ) );
             Assert.StartsWith( "%PDF", pdf );
             Assert.Contains( "Pilot 3", pdf );
+            Assert.Contains( "Total", pdf );
 
             // the participant list, and any template on the whole competition
             string list = Path.Combine( _dir, "list.html" );

@@ -130,7 +130,7 @@ namespace WelviTro.FsFsdb
         {
             int[] task_ids = SelectScoredTasks();
             if (task_ids == null) return;
-            string filter_info = OVERALL, filter_name = OVERALL_NAME;
+            string filter_info = OVERALL, filter_name = normalize_1000 ? "League" : OVERALL_NAME;
             List<int> ids = null;
             if (!normalize_1000)
             {
