@@ -248,8 +248,10 @@ namespace WelviTro.FsFlight
             Settings.Default.UseTracklogFilter = dlg.UseTracklogFilter;
             Settings.Default.UseLegacyLandingDetection = dlg.UseLegacyLandingDetection;
             ctr_map.Position_type = dlg.PosititionType;
-            // The evaluation options changed, so the flights are evaluated again.
+            // The evaluation options changed, so the flights are evaluated again and the
+            // selected one is shown.
             UpdateTask(_task);
+            ctr_tracklogs_SelectedIndexChanged(this, EventArgs.Empty);
         }
 
         private void ctr_calc_dist_mi_Click(object sender, EventArgs e)

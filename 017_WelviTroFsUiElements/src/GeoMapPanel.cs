@@ -201,21 +201,24 @@ namespace WelviTro.FsUiElements
 
         /// <summary>
         /// MouseUp resets the press coordinates to -1, so this gives the press location only while
-        /// a button is held.
+        /// a button is held, else null.
         /// </summary>
         public Geopoint Mouse_down_geopoint
         {
             get
             {
-                return _map.GetLocation(_mouse_down_x, _mouse_down_y);
+                return _mouse_down_x < 0 ? null : _map.GetLocation(_mouse_down_x, _mouse_down_y);
             }
         }
 
+        /// <summary>
+        /// The pointer's last location on the map; null before the pointer has been on it.
+        /// </summary>
         public Geopoint Mouse_move_geopoint
         {
             get
             {
-                return _map.GetLocation(_mouse_move_x, _mouse_move_y);
+                return _mouse_move_x < 0 ? null : _map.GetLocation(_mouse_move_x, _mouse_move_y);
             }
         }
 

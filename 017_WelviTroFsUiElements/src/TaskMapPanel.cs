@@ -188,9 +188,9 @@ namespace WelviTro.FsUiElements
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            // Before the first mouse move the move coordinates are -1, so this is the location of
-            // pixel (-1,-1).
+            // Before the first mouse move there is no pointer location, and no dot is drawn.
             Geopoint gp = Mouse_move_geopoint;
+            if (gp == null) return;
 
             foreach (TracklogPolyLine tpl in Tracklog_polylines)
             {

@@ -3,6 +3,7 @@ namespace WelviTro.Tests
     using System;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Windows.Forms;
     using WelviTro.FsFlight;
     using WelviTro.FsFsdb;
@@ -41,6 +42,13 @@ namespace WelviTro.Tests
                     Assert.Contains( f.GetValidCrossings(), info );
                     Assert.Equal( 3, f.Crossings.Count( c => c != null ) );
                     Assert.Single( map.Tracklog_polylines );
+
+                    // Tools > Options... with OK evaluates and shows the selected tracklog again
+                    Find<ListBox>( frm, "ctr_tracklogs" ).SelectedIndex = 0;
+                    using ( Dialogs.Answer( Dialogs.Ok ) )
+                        typeof( FrmFsFlight ).GetMethod( "ctr_options_mi_Click", BindingFlags.Instance | BindingFlags.NonPublic ).Invoke( frm, new object[] { null, EventArgs.Empty } );
+                    Assert.Single( map.Tracklog_polylines );
+                    Assert.Contains( "in goal", Find<TextBox>( frm, "ctr_info" ).Text );
                 }
             }
             finally
