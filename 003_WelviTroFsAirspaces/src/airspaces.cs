@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using WelviTro.FsGeo;
 using WelviTro.QuaraVo;
@@ -238,8 +239,6 @@ namespace WelviTro.FsAirspaces
                 // check whether any of the polygon points is inside the environment airspace
                 foreach (Geopoint pt in polyPoints)
                 {
-                    // Only vertices are tested both ways, so two polygons whose edges cross
-                    // without either holding a vertex of the other are not reported.
                     bInside = environmentAirspace.IsPointInsideLateralLimits(pt);
                     if (bInside)
                         break;
@@ -259,13 +258,38 @@ namespace WelviTro.FsAirspaces
                     }
                 }
 
-                // Either one of our polygon points is inside the environment airspace or one of the
-                // environment airspace's polypoints is inside our airspace's polygon.
+                // Two polygons can also overlap where their edges cross while neither holds a
+                // point of the other, e.g. a long narrow route box across a square.
+                if (!bInside)
+                    bInside = EdgesCross(polyPoints, environmentPolyPoints);
+
+                // One of our polygon points is inside the environment airspace, one of the
+                // environment airspace's polypoints is inside our airspace's polygon or their edges cross.
                 if (bInside)
                     result.Add(environmentAirspace);
             }
 
             return result;
+        }
+        /// <summary>
+        /// True when an edge of the closed polygon a crosses an edge of the closed polygon b,
+        /// on longitude and latitude.
+        /// </summary>
+        static bool EdgesCross(Geopoint[] a, Geopoint[] b)
+        {
+            for (int i = 1; i < a.Length; i++)
+                for (int j = 1; j < b.Length; j++)
+                    if (Side(a[i - 1], a[i], b[j - 1]) * Side(a[i - 1], a[i], b[j]) < 0
+                        && Side(b[j - 1], b[j], a[i - 1]) * Side(b[j - 1], b[j], a[i]) < 0)
+                        return true;
+            return false;
+        }
+        /// <summary>
+        /// The sign of r's side of the line from p to q: 1 left, -1 right, 0 on it.
+        /// </summary>
+        static int Side(Geopoint p, Geopoint q, Geopoint r)
+        {
+            return Math.Sign((q.Deg_lon - p.Deg_lon) * (r.Deg_lat - p.Deg_lat) - (q.Deg_lat - p.Deg_lat) * (r.Deg_lon - p.Deg_lon));
         }
         /// <summary>
         /// Searches for points inside airspaces, considering the altitude type (amsl or alt).

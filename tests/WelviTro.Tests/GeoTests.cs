@@ -202,6 +202,14 @@ namespace WelviTro.Tests
             foreach ( Geopoint gp in track ) gp.GpsAltitude = 1500;
             var ranges = checker.FindPtsIdRangesInsideAirspaces( track, AltitudeTypes.AT_GPS );
             Assert.Equal( new[] { new KeyValuePair<int, int>( 1, 2 ) }, ranges );
+
+            // A straight flight through a square: neither the square nor the track's narrow box
+            // holds a corner of the other, only their edges cross.
+            Airspace square = new Airspace( new List<Geopoint> { new Geopoint( 7.5, 46.5 ), new Geopoint( 7.8, 46.5 ), new Geopoint( 7.8, 46.7 ), new Geopoint( 7.5, 46.7 ) }, "TMA SQUARE", "C", 1200, 2895 );
+            track = new[] { new Geopoint( 7.4, 46.58 ), new Geopoint( 7.6, 46.59 ), new Geopoint( 7.7, 46.58 ), new Geopoint( 7.9, 46.59 ) };
+            foreach ( Geopoint gp in track ) gp.GpsAltitude = 2000;
+            ranges = new AirspaceChecker( new List<Airspace> { square } ).FindPtsIdRangesInsideAirspaces( track, AltitudeTypes.AT_GPS );
+            Assert.Equal( new[] { new KeyValuePair<int, int>( 1, 2 ) }, ranges );
         }
     }
 }

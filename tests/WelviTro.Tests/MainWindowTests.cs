@@ -177,6 +177,18 @@ namespace WelviTro.Tests
             Assert.NotNull( xe_task.SelectSingleNode( "FsTaskResults/FsTaskResult[@id='overall']" ) );
             Assert.False( FsTask.Use( xe_task ).IsDirty );
 
+            // stopped as a time trial, with its tracklog files gone: the worker's message refuses
+            // scoring, and the program goes on
+            XmlElement xe_state = (XmlElement)xe_task.SelectSingleNode( "FsTaskState" );
+            xe_state.SetAttribute( "task_state", "STOPPED" );
+            xe_state.SetAttribute( "stop_time", "2024-07-01T12:25:00+02:00" );
+            foreach ( XmlNode gate in xe_task.SelectNodes( "FsTaskDefinition/FsStartGate" ) ) gate.ParentNode.RemoveChild( gate );
+            foreach ( string igc in Directory.GetFiles( Path.Combine( _dir, "t1" ), "*.igc" ) ) File.Delete( igc );
+            bool on_worker = false;
+            using ( Answer( f => on_worker |= f.InvokeRequired ) ) frm.ctr_score_task_Click( null, EventArgs.Empty );
+            Assert.Contains( _messages, m => m.Contains( "No tracklogs have been processed" ) );
+            Assert.False( on_worker );
+
             // a new task: turnpoints added from the waypoints show without a distance until ES is
             // set, then the task is saved. The dialog is filled from its own message loop, so that
             // the timer answers the dialogs it opens.

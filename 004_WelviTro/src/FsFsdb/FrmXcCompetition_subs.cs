@@ -648,7 +648,10 @@ namespace WelviTro.FsFsdb
 			{
 				if (!string.IsNullOrEmpty(automateError))
 				{
-					MessageBox.Show(automateError, Program.Name(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					if (progressWorker != null)
+						progressWorker.ShowErrorMessageBox(automateError, Program.Name());
+					else
+						MessageBox.Show(automateError, Program.Name(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				return false;
 			}
