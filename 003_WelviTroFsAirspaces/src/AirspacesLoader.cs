@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using WelviTro.FsGeo;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using WelviTro.QuaraVo;
 
 namespace WelviTro.FsAirspaces
@@ -53,9 +54,10 @@ namespace WelviTro.FsAirspaces
                     bool bFL = false;
                     line = lines[i];
                     // Checked on the original text before it is upper-cased, because lower-case
-                    // 'm' is the metre marker. Any 'm' anywhere on the line counts, and the value
+                    // 'm' is the metre marker. Only an 'm' right after the digits (blanks allowed)
+                    // that is not followed by another lower-case letter counts, and the value
                     // is then kept without conversion.
-                    bool bMeterText = line.IndexOf("m")>-1;
+                    bool bMeterText = Regex.IsMatch(line, @"\d\s*m(?![a-z])");
                                     
                     line = line.ToUpper();
                     if (line.StartsWith("AL ") || line.StartsWith("AH "))

@@ -185,6 +185,7 @@ namespace WelviTro.Tests
             Assert.Equal( "CTR ALPHA", airspaces[0].AN );
             Assert.Equal( 1981, airspaces[0].AH );
             Assert.Equal( 1000, airspaces[1].AL );
+            Assert.Equal( 152, airspaces[2].AL );
 
             AirspaceChecker checker = new AirspaceChecker( airspaces );
             List<Airspace> which = new List<Airspace>();
