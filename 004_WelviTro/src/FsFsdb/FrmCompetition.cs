@@ -361,7 +361,7 @@ namespace WelviTro.FsFsdb {
           }
           xe_FsCompetition.ReplaceChild(this._xe_FsScoringFormula, xe_compFormula_old);
         } else {
-          xe_FsCompetition.InsertAfter(this._xe_FsScoringFormula, null);
+          xe_FsCompetition.InsertAfter(this._xe_FsScoringFormula.ParentNode != null ? this._xe_FsScoringFormula.CloneNode(true) : this._xe_FsScoringFormula, null);
         }
 
         XmlElement xe_compResults = xe_FsCompetition.SelectSingleNode("FsCompetitionResults") as XmlElement;
@@ -414,10 +414,11 @@ namespace WelviTro.FsFsdb {
       }
 
       try {
+      XmlElement xe_created = null;
       if (this._xe_FsScoringFormula == null) {
         // A new, empty element owned by this document is needed, because EditScoreFormula rejects
         // null.
-        this._xe_FsScoringFormula = this._fsdb.Xdoc.CreateElement("FsScoreFormula");
+        this._xe_FsScoringFormula = xe_created = this._fsdb.Xdoc.CreateElement("FsScoreFormula");
       } else {
         MessageBox.Show("Changes to the formula and its settings here will only affect new tasks you create afterwards."
                       + "\nTo change the scoring formula in existing tasks, you must right-click on each task - Edit Task - Edit/Change scoring formula"
@@ -427,6 +428,9 @@ namespace WelviTro.FsFsdb {
       int fai_sanctioning = GetFaiSanctioning();
 
       this._xe_FsScoringFormula = EditScoreFormula(this._xe_FsScoringFormula, fai_sanctioning, ctr_pg.Checked);
+      if (xe_created != null && this._xe_FsScoringFormula == xe_created) {
+        this._xe_FsScoringFormula = null;
+      }
 
       if (_xe_FsScoringFormula != null) {
         ctr_select_scoring_formula.AutoSize = true;
@@ -488,8 +492,8 @@ namespace WelviTro.FsFsdb {
       }
 
       // For an id already in the list, FindIndex returns that entry's own position. For an unknown
-      // id it may point past the end or at a neighbour.
-      _frm_scoring_formulas.ctr_sf_list.SelectedIndex = FindIndex(_frm_scoring_formulas.ctr_sf_list.Items, current_id);
+      // id it may point at a neighbour, or past the end, which selects the last entry.
+      _frm_scoring_formulas.ctr_sf_list.SelectedIndex = Math.Min(FindIndex(_frm_scoring_formulas.ctr_sf_list.Items, current_id), _frm_scoring_formulas.ctr_sf_list.Items.Count - 1);
 
       _frm_scoring_formulas.ctr_sf_list.Select(); // Have the focus when the dialog opens
 
@@ -652,7 +656,7 @@ namespace WelviTro.FsFsdb {
         frmCategory.ShowDialog();
         if (frmCategory.DialogResult == DialogResult.OK) {
           // The category may have been renamed, so its dictionary key and list entry are replaced.
-          categories_.Remove(category.Name);
+          categories_.Remove(name);
           categories_.Add(category.Name, category);
           ctr_categories_list.Items.Remove(name);
           ctr_categories_list.Items.Add(category.Name);
