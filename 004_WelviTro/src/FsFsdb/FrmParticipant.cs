@@ -188,8 +188,9 @@ namespace WelviTro.FsFsdb
                 if (MessageBox.Show("Note! Changing the attribute name here means it will change for all other competitors as well (after you press Ok).\r\nIf you mean to add an attribute, press Cancel and do so at the last (empty) row.", WelviTro.FsFsdb.Program.Name(), MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.Cancel)
                 {
                     // On Cancel the old name is restored after validation finishes, by a one-shot
-                    // CellValidated handler that unsubscribes itself; the restored text comes from
-                    // the cell's Tag, which holds the name the row was loaded with.
+                    // CellValidated handler that unsubscribes itself; the restored text is the
+                    // name the cell held before this edit.
+                    _name_before_edit = val;
                     ctr_custom_attributes.CellValidated += new DataGridViewCellEventHandler(ctr_custom_attributes_ResetEditOfName);
                 }
                 else
@@ -217,9 +218,11 @@ namespace WelviTro.FsFsdb
             }
         }
 
+        private string _name_before_edit = null;
+
         private void ctr_custom_attributes_ResetEditOfName(object sender, DataGridViewCellEventArgs e)
         {
-            ctr_custom_attributes.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = ctr_custom_attributes.Rows[e.RowIndex].Cells[e.ColumnIndex].Tag.ToString();
+            ctr_custom_attributes.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = _name_before_edit;
             ctr_custom_attributes.CellValidated -= ctr_custom_attributes_ResetEditOfName;
         }
 
