@@ -210,12 +210,10 @@ namespace WelviTro.FsFsdb
             s = s + "the pilot cannot have finished task before start of speedsection\r\n";
           }
         }
-        // d is overwritten here; the distance value parsed earlier is no longer needed at this
-        // point.
+        // The leading coefficient is checked with the same integer parser that Iv0 reads it with.
         st = this.ctr_iv0.Text;
-        // Validated as a double, but Iv0 reads it with ParseInt, so a value like 1.5 passes here
-        // yet reads back through the integer parser.
-        if(st != "" && !Util.ParseDouble(st, out d))
+        int iv0 = 0;
+        if(st != "" && !Util.ParseInt(st, out iv0))
           s = s + string.Format("'{0}' is not a valid value for leading coefficient. Should be either empty, 0, or normally a number above 1.0 (do not use if don't know what you'r doing).\r\n", st);
 
         if (s != "")
