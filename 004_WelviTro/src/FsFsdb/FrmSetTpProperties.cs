@@ -21,6 +21,7 @@ namespace WelviTro.FsFsdb
 
         private bool _showLowerLimit;
         private bool _showUpperLimit;
+        private decimal? _savedLowerLimit;
 
         /// <summary>
         /// Configure dialog fields before <see cref="Form.ShowDialog()"/>.
@@ -63,6 +64,7 @@ namespace WelviTro.FsFsdb
             // setter throws.
             ctr_alt_lower_limit.Value = altLowerLimit.HasValue ? altLowerLimit.Value : 0;
             ctr_alt_upper_limit.Value = altUpperLimit.HasValue ? altUpperLimit.Value : 0;
+            _savedLowerLimit = null;
 
             _showGoalCheckbox = isNewTp && supportsElevatedGoal;
             ctr_is_goal.Visible = _showGoalCheckbox;
@@ -102,7 +104,9 @@ namespace WelviTro.FsFsdb
             {
                 _showLowerLimit = ctr_use_elevated_goal.Checked;
                 // Lowering Maximum below the current Value makes NumericUpDown clamp Value to
-                // 1000.
+                // 1000, so the value is kept and put back when goal mode is left.
+                if (ctr_alt_lower_limit.Value > 1000)
+                    _savedLowerLimit = ctr_alt_lower_limit.Value;
                 ctr_alt_lower_limit.Maximum = 1000;
 
                 anchor = (_showGoalCheckbox ? ctr_is_goal.Bottom : ctr_altitude.Bottom) + 6;
@@ -121,6 +125,11 @@ namespace WelviTro.FsFsdb
             {
                 _showLowerLimit = _supportsTurnpointAltLimits;
                 ctr_alt_lower_limit.Maximum = 10000;
+                if (_savedLowerLimit.HasValue)
+                {
+                    ctr_alt_lower_limit.Value = _savedLowerLimit.Value;
+                    _savedLowerLimit = null;
+                }
 
                 anchor = (_showGoalCheckbox ? ctr_is_goal.Bottom : ctr_altitude.Bottom) + 6;
                 ctr_alt_upper_limit.Top = anchor;
