@@ -22,8 +22,8 @@ namespace WelviTro.FsFsdb
 
 			//load tasks from fsdb into listbox ctr_tasks
 			System.Xml.XmlNodeList nodes =  fsdb.Xdoc.SelectNodes("//FsTasks/FsTask");
-			// With no task nodes, or only dirty ones, the list can end up empty, and the fallback
-			// SelectedIndex = 0 below would then throw.
+			// With no task nodes, or only dirty ones, the list can end up empty, so the fallback
+			// SelectedIndex = 0 below only runs when the list has items.
 			if(nodes.Count > 0)
 				{	
 				//load items into list
@@ -68,7 +68,7 @@ namespace WelviTro.FsFsdb
 					}
 				//if nothing was selected then select the first item
 				//not a problem in multiple selection as everything is selected
-				if(ctr_tasks.SelectedIndex == -1)
+				if(ctr_tasks.SelectedIndex == -1 && ctr_tasks.Items.Count > 0)
 					ctr_tasks.SelectedIndex = 0;
 				ctr_tasks.Focus();
 				}
