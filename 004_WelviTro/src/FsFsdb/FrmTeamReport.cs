@@ -46,8 +46,8 @@ namespace WelviTro.FsFsdb
             _teamDef = teamDef;
             _use_for_predefined = true;
 
-            // A name already in the existing set means this is an edit of that definition, so the
-            // duplicate-name check in ctr_ok_Click is skipped.
+            // A name already in the existing set means this is an edit of that definition, so its
+            // own name is excluded from the duplicate-name check in ctr_ok_Click.
             foreach ( String name in existing )
             {
                 if ( name.Equals( teamDef.Name ) )
@@ -105,11 +105,11 @@ namespace WelviTro.FsFsdb
             }
 
             // Check if the team for already exists.
-            if ( _use_for_predefined && !_editing )
+            if ( _use_for_predefined )
             {
                 foreach ( String name in _existing )
                 {
-                    if ( name.Equals( ctr_name.Text ) )
+                    if ( name.Equals( ctr_name.Text ) && !( _editing && name.Equals( _teamDef.Name ) ) )
                     {
                         MessageBox.Show( "A team definition with this name already exists. Make the name unique.", "FS - editing team definition", MessageBoxButtons.OK, MessageBoxIcon.Warning );
                         DialogResult = DialogResult.None;
