@@ -67,12 +67,17 @@ namespace WelviTro.Tests
             // another competition with a pilot of its own
             Fsdb other = new Fsdb();
             other.SetParticipant( 9, "Other Pilot", null, "Glider", "", "", false, "AUT", "", null, null );
+            // its pilot 2 is another pilot than ours, and its pilot 5 is new: each keeps its data
+            other.SetParticipant( 2, "Other Two", null, "Glider", "", "", false, "AUT", "", null, null );
+            other.SetParticipant( 5, "Other Five", null, "Glider", "", "", false, "AUT", "", null, null );
             string other_path = Path.Combine( _dir, "other.fsdb" );
             other.SaveAs( other_path, true );
 
             FrmXcCompetition frm = Open( path );
             using ( Answer( null, other_path ) ) Call( frm, "ctr_copy_pilotlist_from_fsdb_Click", null, EventArgs.Empty );
             Assert.Equal( "Other Pilot", Db( frm ).GetParticipantAttributes( 9 )["name"] );
+            Assert.Equal( "Other Five", Db( frm ).GetParticipantAttributes( 5 )["name"] );
+            Assert.Equal( "Other Two", Db( frm ).GetParticipantAttributes( 6 )["name"] );
             using ( Answer() ) Call( frm, "ctr_save_competition_Click", null, EventArgs.Empty );
 
             string igc = Path.Combine( _dir, "Ann Example.20240701.17.igc" );

@@ -84,13 +84,16 @@ namespace WelviTro.FsFsdb
                 else if (((IList<String>)orig_ids).Contains(n))
                 {
                     // Same native id but a different name means a different pilot. It gets the
-                    // next free id above every original id, and max_id is pre-incremented so each
-                    // such pilot gets a distinct id. For example, with original ids 1, 2 and 7,
-                    // two clashing pilots become 8 and 9.
+                    // next id above every original id that no pilot of the merged file has, and
+                    // max_id is pre-incremented so each such pilot gets a distinct id. For example,
+                    // with original ids 1, 2 and 7, two clashing pilots become 8 and 9.
                     if (original_fsdb.Competition_Participant_Get_attributes(this_id)["name"] != participant_attributes["name"])
                     {
                         // the already existing participant has a different name
-                        newId = ++max_id;
+                        do
+                        {
+                            newId = ++max_id;
+                        } while (Array.Exists(new_ids, s => Int32.Parse(s) == newId));
                         rename = true;
                     }
                     else
