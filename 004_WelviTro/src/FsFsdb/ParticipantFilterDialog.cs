@@ -281,6 +281,7 @@ namespace WelviTro.FsFsdb
             Dictionary<string, List<string>> filter = new Dictionary<string, List<string>>();
 
             //Put all the values of the first part (except name and id) 
+            if (elem != null)
             foreach(XmlAttribute attr in elem.Attributes)
             {
                 // Identifying or per-pilot fields are left out as criteria.
