@@ -55,7 +55,8 @@ namespace WelviTro.FsFsdb {
 			foreach (int taskId in taskIds) {
 				XmlElement fstr_t = fsdb.XE_FsTask(taskId).SelectSingleNode(query_string) as XmlElement;
 				if (fstr_t == null) {
-					sc.CreateTaskResults(fsdb, taskId, filter, resultId, category_name, filter_from_category);
+					XmlElement task_sfelm = fsdb.XE_FsTask(taskId).SelectSingleNode("FsScoreFormula") as XmlElement;
+					ScoringFormulaFactory.GetSf(task_sfelm.GetAttribute("id"), task_sfelm).CreateTaskResults(fsdb, taskId, filter, resultId, category_name, filter_from_category);
 					fsdb.Xdoc_saved = false;
 				}
 			}
