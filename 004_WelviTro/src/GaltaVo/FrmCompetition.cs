@@ -223,6 +223,10 @@ namespace WelviTro.GaltaVo {
 				xe_notes.RemoveAll();
 				xe_notes.AppendChild(xe_notes.OwnerDocument.CreateCDataSection(ctr_notes.Text));
 
+				if (_xe_FsScoringFormula.ParentNode != null && _xe_FsScoringFormula.ParentNode != xe_competition)
+				{
+					_xe_FsScoringFormula = _xe_FsScoringFormula.CloneNode(true) as XmlElement;
+				}
 				XmlElement xe_old_slx = xe_competition.SelectSingleNode("FsScoreFormula") as XmlElement;
 				if (xe_old_slx != null)
 				{
@@ -280,13 +284,18 @@ namespace WelviTro.GaltaVo {
 
 			try
 			{
+				XmlElement xe_created = null;
 				if (_xe_FsScoringFormula == null)
 				{
-					_xe_FsScoringFormula = _fsdb.Xdoc.CreateElement("FsScoreFormula");
+					_xe_FsScoringFormula = xe_created = _fsdb.Xdoc.CreateElement("FsScoreFormula");
 				}
 				// Returns the original element when the user cancels anywhere along the way. The
 				// label then keeps its old id.
 				_xe_FsScoringFormula = EditScoreFormula(_xe_FsScoringFormula, ctr_pg.Checked);
+				if (xe_created != null && _xe_FsScoringFormula == xe_created)
+				{
+					_xe_FsScoringFormula = null;
+				}
 				if (_xe_FsScoringFormula != null)
 				{
 					ctr_scoring_formula_lbl.Text = ctr_scoring_formula_lbl.Tag + "'" + _xe_FsScoringFormula.GetAttribute("id") + "'";
