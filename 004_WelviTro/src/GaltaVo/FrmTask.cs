@@ -693,6 +693,7 @@ namespace WelviTro.GaltaVo {
       Turnpoint swap_tp;
       swap_tp = ((TpListEntry)lbx.Items[tp_idx]).Tp;
       swap_tp = new Turnpoint(swap_tp.Geopoint, tp.Open, tp.Close, swap_tp.Radius);
+      tp = new Turnpoint(tp.Geopoint, ((TpListEntry)lbx.Items[tp_idx]).Tp.Open, ((TpListEntry)lbx.Items[tp_idx]).Tp.Close, tp.Radius);
       lbx.Items[swap_idx] = new TpListEntry(swap_tp);
       lbx.Items[tp_idx] = new TpListEntry(tp);
       ctr_TurnPointsList.SelectedIndex = swap_idx;
@@ -1431,6 +1432,7 @@ namespace WelviTro.GaltaVo {
     /*--------------------------------------------------------------------*/
     private void UpdateStartGates( ) 
     {
+       if ( ctr_SS.Value == 0 ) return;
        Time sg = ((TpListEntry)ctr_TurnPointsList.Items[(int)ctr_SS.Value-1]).Tp.Open;
        if ( ctr_Task_start_gates.Items.Count > 0 ) 
         ctr_Task_start_gates.Items[0] = sg;
