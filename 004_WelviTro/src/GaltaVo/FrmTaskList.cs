@@ -59,7 +59,7 @@ namespace WelviTro.GaltaVo
                 }
                 // Falls back to the first entry when selected_task_id matched no listed task or
                 // was null.
-                if (ctr_tasks.SelectedIndex == -1)
+                if (ctr_tasks.SelectedIndex == -1 && ctr_tasks.Items.Count > 0)
                 {
                     ctr_tasks.SelectedIndex = 0;
                 }
