@@ -709,9 +709,13 @@ namespace WelviTro.FsFsdb
 					{
 						xe_FsNotes = _xdoc.CreateElement("FsNotes");
 					}
-					// AppendChild on an existing FsNotes moves it to the end. The new CDATA is
-					// appended, so earlier note text stays in the element.
+					// AppendChild on an existing FsNotes moves it to the end. Earlier note text is
+					// removed, so the new CDATA replaces it.
 					xe_FsParticipant.AppendChild(xe_FsNotes);
+					while (xe_FsNotes.HasChildNodes)
+					{
+						xe_FsNotes.RemoveChild(xe_FsNotes.FirstChild);
+					}
 					XmlCDataSection xcdata_value = _xdoc.CreateCDataSection(value);
 					xe_FsNotes.AppendChild(xcdata_value);
 				} 
@@ -963,8 +967,8 @@ namespace WelviTro.FsFsdb
 		public void Task_Participant_FlightData_Set_ABS(int task_id, int participant_id, string note)
 		{
 			// The participant is created if absent, so an absent mark is kept even without earlier
-			// data. Only this participant's FsResult is removed, and task and competition results
-			// are left alone.
+			// data. This participant's FsResult is removed, and task and competition results are
+			// removed as well.
 			XmlElement xe_p = XE_FsParticipant(task_id, participant_id, true);
 			string xpath = "FsFlightData";
 			foreach (XmlNode xn_fd in xe_p.SelectNodes(xpath))
@@ -982,6 +986,7 @@ namespace WelviTro.FsFsdb
 			{
 				xn_r.ParentNode.RemoveChild(xn_r);
 			}
+			RemoveResultsFromTask(task_id);
 		}
 
 		/// <summary>
