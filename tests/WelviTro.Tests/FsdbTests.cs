@@ -3,8 +3,11 @@ namespace WelviTro.Tests
     using System;
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
+    using System.Threading.Tasks;
     using System.Xml;
     using WelviTro.FsFsdb;
+    using WelviTro.FsFsdb.FsdbUtil;
     using WelviTro.FsGeo;
     using WelviTro.FsSfGAP2.LeadingCalculator;
     using WelviTro.IfSfInterface;
@@ -110,6 +113,18 @@ namespace WelviTro.Tests
             ScoreFormulaParameter pg = new ScoreFormulaParameter( null, true );
             Assert.Equal( 4, pg.Bonus_GR );
             Assert.False( pg.Use_arrival_points );
+        }
+
+        [Fact]
+        public void Categories_come_after_the_one_they_filter_from_and_a_cycle_ends()
+        {
+            Func<string, string, CompCategory> cat = ( name, from ) => new CompCategory { Name = name, Filter_from_category = from };
+            List<CompCategory> sorted = TopologicalCategorySorter.Sort( new List<CompCategory> { cat( "Ladies", "Sport" ), cat( "Sport", "" ) } );
+            Assert.Equal( new[] { "Sport", "Ladies" }, sorted.Select( c => c.Name ) );
+            // two categories that filter from each other, as a file may hold them
+            Task<List<CompCategory>> cycle = Task.Run( () => TopologicalCategorySorter.Sort( new List<CompCategory> { cat( "A", "B" ), cat( "B", "A" ) } ) );
+            Assert.True( cycle.Wait( 5000 ) );
+            Assert.Equal( 2, cycle.Result.Count );
         }
 
         [Fact]

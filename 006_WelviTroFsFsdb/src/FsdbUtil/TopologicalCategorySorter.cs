@@ -24,6 +24,7 @@ namespace WelviTro.FsFsdb.FsdbUtil
             }
 
             var visited = new Dictionary<string, object>();
+            var inProgress = new HashSet<string>();
             var result = new List<CompCategory>();
 
             foreach (var cat in items)
@@ -37,13 +38,15 @@ namespace WelviTro.FsFsdb.FsdbUtil
                 while (stack.Count > 0)
                 {
                     var current = stack.Peek();
+                    inProgress.Add(current);
                     bool dependenciesDone = true;
 
                     if (adjacency.ContainsKey(current))
                     {
                         foreach (var dep in adjacency[current])
                         {
-                            if (!visited.ContainsKey(dep))
+                            // A source that is still being processed closes a cycle and is not pushed again.
+                            if (!visited.ContainsKey(dep) && !inProgress.Contains(dep))
                             {
                                 stack.Push(dep);
                                 dependenciesDone = false;
