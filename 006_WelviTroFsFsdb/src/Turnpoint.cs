@@ -56,7 +56,7 @@ namespace WelviTro.FsFsdb
 		public int Radius
 		{
 			get { return _radius; }
-			set { this._radius = value; }
+			set { this._radius = value; this._circlepoints = this._radius <= 0 ? new Geopoint[] { new Geopoint(this._geopoint.Deg_lon, this._geopoint.Deg_lat) } : GeoUtil.CalcCircleUTM(this._geopoint, this._radius, 0.0, 360.0, 60); }
 		}
 
 		public short Altitude
