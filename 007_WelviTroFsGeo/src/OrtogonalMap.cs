@@ -335,6 +335,10 @@ namespace WelviTro.FsGeo
                 // assignments does not shift the centre.
                 south = south + (combinedNorthSouth) / 2
                     - mapArea / aspect / metersPerDegreeLatitude / 2;
+                if (north > 90)
+                    north = 90;
+                if (south < -90)
+                    south = -90;
             }
             else
             {
