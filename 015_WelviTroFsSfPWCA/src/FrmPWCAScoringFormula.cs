@@ -52,8 +52,8 @@ namespace WelviTro.FsSfPWCA
                 ctr_Task_nom_launch.Visible = false;
                 ctr_Task_nom_launch2_lbl.Visible = false;
                 // Moves the goal row up into the space of the hidden launch rows.
-                ctr_Task_nom_goal_lbl.Location = new System.Drawing.Point(2, 92);
-                ctr_Task_nom_goal.Location = new System.Drawing.Point(101, 90);
+                ctr_Task_nom_goal_lbl.Location = ctr_Task_nom_launch_lbl.Location;
+                ctr_Task_nom_goal.Location = ctr_Task_nom_launch.Location;
             }
 
             // Nom_time is decimal hours. Example: 1.75 gives 1 h and 45 min. A fraction rounding
