@@ -30,8 +30,7 @@ namespace WelviTro.FsSfPWCA
             {
                 foreach (Participant p in ps)
                 {
-                    // Pilots at or below goal height keep whatever arrival points they already
-                    // had.
+                    // Pilots at or below goal height get no arrival points.
                     if (p.Altitude_above_goal_at_ESS > 0)
                     {
                         double a = 6;
@@ -44,6 +43,8 @@ namespace WelviTro.FsSfPWCA
                         // at 1500 m (about 0.998), so about 63% of the available points.
                         p.Result.Arrival_points = d * AltitudeArrivalPointsFormula(p.Altitude_above_goal_at_ESS, k);
                     }
+                    else
+                        p.Result.Arrival_points = 0.0;
                 }
             }
             else // No arrival points available
