@@ -103,9 +103,10 @@ namespace WelviTro.FsTaskFlight
                     lc_info.FirstStart = flight.StartOfSpeedSectionTime.UtcTotalSeconds;
                 }
 
-                if (flight.EndOfSpeedSectionTime != null && flight.EndOfSpeedSectionTime.UtcTotalSeconds > lc_info.LastPilot)
+                if (flight.EndOfSpeedSectionTime != null)
                 {
-                    lc_info.LastPilot = flight.EndOfSpeedSectionTime.UtcTotalSeconds;
+                    if (flight.EndOfSpeedSectionTime.UtcTotalSeconds > lc_info.LastPilot)
+                        lc_info.LastPilot = flight.EndOfSpeedSectionTime.UtcTotalSeconds;
                 }
                 else
                 {
