@@ -97,6 +97,8 @@ namespace WelviTro.FsUiElements
             // height.
             if (this.ClientSize.Width == 0 || this.ClientSize.Height == 0)
                 return;
+            if (_bm != null)
+                _bm.Dispose();
             _bm = new System.Drawing.Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 
             if (_map == null)
@@ -256,6 +258,11 @@ namespace WelviTro.FsUiElements
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && _bm != null)
+            {
+                _bm.Dispose();
+                _bm = null;
             }
             base.Dispose(disposing);
         }
