@@ -13,6 +13,7 @@ namespace WelviTro.FsUiElements
             : base()
         {
             this.BackColor = SystemColors.Control;
+            this.ReadOnly = true;
             this.KeyPress += new KeyPressEventHandler(ReadOnlyTextBox_KeyPress);
             this.KeyDown += new KeyEventHandler(ReadOnlyTextBox_KeyDown);
         }
