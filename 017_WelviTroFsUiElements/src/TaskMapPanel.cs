@@ -385,8 +385,8 @@ namespace WelviTro.FsUiElements
         }
 
         /// <summary>
-        /// Draws geopoints[start_idx..end_idx] inclusive as one polyline. With Color.Empty or no
-        /// points, nothing is drawn.
+        /// Draws geopoints[start_idx..end_idx] inclusive as one polyline. With Color.Empty or fewer
+        /// than two points, nothing is drawn.
         /// </summary>
         public void DrawTracklog(Geopoint[] geopoints, System.Drawing.Graphics g,
             System.Drawing.Color c, int start_idx, int end_idx)
@@ -403,7 +403,8 @@ namespace WelviTro.FsUiElements
                     {
                         pp[pp_i++] = m.GetPoint(geopoints[i]);
                     }
-                    g.DrawLines(p, pp);
+                    if (pp.Length > 1)
+                        g.DrawLines(p, pp);
                 }
             }
         }
