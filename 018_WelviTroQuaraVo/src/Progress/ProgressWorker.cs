@@ -134,6 +134,7 @@ namespace WelviTro.QuaraVo.Progress
 			{
 				// The dialog is closed first so the error is raised on the UI thread without a
 				// modal form left open.
+				_workerCompletedEvent.Set();
 				throw e.Error;
 			}
 			if (e.Cancelled)
