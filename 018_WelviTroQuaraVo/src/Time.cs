@@ -187,7 +187,10 @@ namespace WelviTro.QuaraVo
                         string[] d_utc = ds[1].Split( new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries );
 
                         // get time part
-                        d_utc[0] = d_utc[0].Replace( ".", ":" );
+                        if ( d_utc[0].IndexOf( ':' ) < 0 )
+                        {
+                            d_utc[0] = d_utc[0].Replace( ".", ":" );
+                        }
 
                         DateTime d_time = DateTime.MinValue;
                         // The date part comes from DateTime.MinValue, so d_time.Ticks is only the
@@ -207,6 +210,12 @@ namespace WelviTro.QuaraVo
 
                                 b = ( d_utc[1] == "Z" || double.TryParse( d_utc[1], out d_offset ) );
 
+                                // An offset with hours only, such as "+02", is scaled to hhmm.
+                                if ( b && d_utc[1].Length <= 3 )
+                                {
+                                    d_offset *= 100;
+                                }
+
                                 if ( b )
                                 {
                                     v._utc_offset_known = true;
@@ -214,15 +223,15 @@ namespace WelviTro.QuaraVo
                                     if ( d_offset > 0 )
                                     {
                                         // Converts an hhmm offset to hours: "+0530" gives 530, so
-                                        // 5 + 0.30 / 0.6 = 5.5 hours; "+02:00" gives exactly 2.
-                                        v._utc_offset = Math.Round( Math.Floor( d_offset / 100 ) + ( ( d_offset / 100 ) - Math.Floor( d_offset / 100 ) ) / 0.6, 1, MidpointRounding.AwayFromZero );
+                                        // 5 + 30 / 60 = 5.5 hours; "+02:00" gives exactly 2.
+                                        v._utc_offset = Math.Floor( d_offset / 100 ) + ( d_offset % 100 ) / 60;
                                     }
                                     else if ( d_offset < 0 )
                                     {
                                         d_offset *= -1;
                                         // The magnitude is converted and then negated, so "-0330"
                                         // gives -3.5 and not a Floor of a negative number.
-                                        v._utc_offset = -1 * Math.Round( Math.Floor( d_offset / 100 ) + ( ( d_offset / 100 ) - Math.Floor( d_offset / 100 ) ) / 0.6, 1, MidpointRounding.AwayFromZero );
+                                        v._utc_offset = -1 * ( Math.Floor( d_offset / 100 ) + ( d_offset % 100 ) / 60 );
                                     }
                                     else
                                     {

@@ -12,6 +12,8 @@ namespace WelviTro.Tests
         [InlineData( "2015-06-01T10:00:00+02:00", 8, 2.0, "2015-06-01T10:00:00+02:00" )]
         [InlineData( "2015-06-01 10:00 -03:30", 13, -3.5, "2015-06-01T10:00:00-03:30" )]
         [InlineData( "2015-06-01t10.00.00z", 10, 0.0, "2015-06-01T10:00:00Z" )]
+        [InlineData( "2015-06-01T10:00:00.5+05:45", 4, 5.75, "2015-06-01T10:00:00+05:45" )]
+        [InlineData( "2015-06-01T10:00:00+02", 8, 2.0, "2015-06-01T10:00:00+02:00" )]
         public void ParseTime_stores_utc_and_keeps_the_offset( string s, int utc_hour, double offset, string formatted )
         {
             Time t;
