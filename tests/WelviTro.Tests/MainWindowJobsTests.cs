@@ -18,7 +18,14 @@ namespace WelviTro.Tests
 
         internal void CompetitionTab()
         {
-            FrmXcCompetition frm = Open( Competition() );
+            // a file of the older kind, with the formula in the tasks only
+            string path = Competition();
+            XmlDocument doc = new XmlDocument();
+            doc.Load( path );
+            XmlNode formula = doc.SelectSingleNode( "Fs/FsCompetition/FsScoreFormula" );
+            formula.ParentNode.RemoveChild( formula );
+            doc.Save( path );
+            FrmXcCompetition frm = Open( path );
             UcCompetition uc = frm.ctr_UcCompetition;
             TextBox location = Dialogs.Find<TextBox>( uc, "ctr_location" );
             location.Text = "";
@@ -40,6 +47,8 @@ namespace WelviTro.Tests
             File.WriteAllText( wpt, "$FormatGEO\r\nT01       N 45 00 00.00    E 009 00 00.00    500  Launch\r\n" );
             using ( Answer( null, wpt ) ) Call( uc, "ctr_select_waypoints_file_Click", null, EventArgs.Empty );
             using ( Answer( null, Path.Combine( _dir, "templates", "Task result.tkr.xsl" ) ) ) Call( uc, "ctr_setTaskResultTemplate_Click", null, EventArgs.Empty );
+            using ( Answer() ) Call( uc, "ctr_save_Click", null, EventArgs.Empty );
+            Assert.NotNull( Db( frm ).XE_FsTask( 1 ).SelectSingleNode( "FsScoreFormula" ) );
             // the formula chosen from the plug-ins and edited in its own dialog
             using ( Answer( f => { if ( f.GetType().Name.StartsWith( "FrmGAP" ) ) Dialogs.Find<NumericUpDown>( f, "ctr_Task_nom_dist" ).Value = 88; } ) )
                 Call( uc, "ctr_select_scoring_formula_Click", null, EventArgs.Empty );

@@ -593,7 +593,8 @@ namespace WelviTro.FsFsdb
                 }
                 else
                 {
-                    xe_competition.InsertAfter(_xe_FsScoringFormula, null);
+                    // A formula taken from the first task stays in that task; the competition gets a copy.
+                    xe_competition.InsertAfter(_xe_FsScoringFormula.ParentNode != null && _xe_FsScoringFormula.ParentNode != xe_competition ? _xe_FsScoringFormula.CloneNode(true) : _xe_FsScoringFormula, null);
                 }
 
                 // Remove existing competition results and provisional stuff if necessary
@@ -811,16 +812,22 @@ namespace WelviTro.FsFsdb
 
             try
             {
+                XmlElement xe_created = null;
                 if (_xe_FsScoringFormula == null)
                 {
-                    _xe_FsScoringFormula = _fsdb.Xdoc.CreateElement("FsScoreFormula");
+                    _xe_FsScoringFormula = xe_created = _fsdb.Xdoc.CreateElement("FsScoreFormula");
                 }
 
                 _xe_FsScoringFormula.SetAttribute("fai_sanctioning", GetFaiSanctioning().ToString());
                 _xe_FsScoringFormula.SetAttribute("is_pg_comp", DisciplineString.Equals("pg", StringComparison.OrdinalIgnoreCase) ? "1" : "0");
 
                 XmlElement xe_formula = EditScoreFormula(_xe_FsScoringFormula);
-                if (xe_formula != null && !FormulaAreEqual(xe_formula, _xe_FsScoringFormula))
+                // A cancelled pick for a new competition leaves no formula set.
+                if (xe_created != null && xe_formula == xe_created)
+                {
+                    _xe_FsScoringFormula = null;
+                }
+                else if (xe_formula != null && !FormulaAreEqual(xe_formula, _xe_FsScoringFormula))
                 {
                     _xe_FsScoringFormula = xe_formula;
                     DataHasChanged = true;
@@ -960,7 +967,7 @@ namespace WelviTro.FsFsdb
                 dlg_Scoring_formulas.ctr_sf_list.Items.Insert(index, sfInfo);
             }
 
-            dlg_Scoring_formulas.ctr_sf_list.SelectedIndex = FindIndex(dlg_Scoring_formulas.ctr_sf_list.Items, formula_id);
+            dlg_Scoring_formulas.ctr_sf_list.SelectedIndex = Math.Min(FindIndex(dlg_Scoring_formulas.ctr_sf_list.Items, formula_id), dlg_Scoring_formulas.ctr_sf_list.Items.Count - 1);
             dlg_Scoring_formulas.ctr_sf_list.Select();
 
             if (dlg_Scoring_formulas.ShowDialog() != DialogResult.OK)
