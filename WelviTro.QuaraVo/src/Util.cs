@@ -161,7 +161,7 @@ namespace WelviTro.QuaraVo
         public static bool ParseDouble(string s, out double v)
         {
             // Commas become dots, so "3,5" parses as 3.5. Null or empty returns false with v = 0.
-            s = (!string.IsNullOrEmpty(s)) ? s.Replace(",", ".") : string.Empty; // issue 707 - some import files/data sources may contain number with format 1,499,40 -> '.' can act as decimal and grouping separator hence we keep it  
+            s = (!string.IsNullOrEmpty(s)) ? s.Replace(",", ".") : string.Empty; // some import files/data sources may contain number with format 1,499,40 -> '.' can act as decimal and grouping separator hence we keep it  
             v = 0;
             // NumberStyles.Any with invariant settings also accepts signs, exponents, parentheses
             // and currency symbols.
