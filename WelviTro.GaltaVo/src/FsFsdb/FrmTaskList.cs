@@ -29,7 +29,7 @@ namespace WelviTro.FsFsdb
 				//load items into list
 				foreach (System.Xml.XmlElement node in nodes)
 					{
-					UcTasks.T task = new UcTasks.T(WelviTro.FsFsdb.FsTask.Use(node));
+					UcTasks.TaskItem task = new UcTasks.TaskItem(WelviTro.FsFsdb.FsTask.Use(node));
 					if(task.Fs_task.IsDirty == false)	//only load tasks that are not marked dirty
 						{	
 						// Items are added while the list is unsorted and Sorted is set only after
@@ -95,7 +95,7 @@ namespace WelviTro.FsFsdb
 				// array rather than null.
 				int[] tasks = new int[ctr_tasks.SelectedItems.Count];
 				int tasks_ix=0;
-				foreach(UcTasks.T task in ctr_tasks.SelectedItems)
+				foreach(UcTasks.TaskItem task in ctr_tasks.SelectedItems)
 					tasks[tasks_ix++] = task.TaskId;
 				
 				return tasks;

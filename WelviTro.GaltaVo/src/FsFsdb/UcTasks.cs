@@ -22,9 +22,9 @@ namespace WelviTro.FsFsdb
         /// <summary>
         /// An item of the task list.
         /// </summary>
-        public class T
+        public class TaskItem
         {
-            public T(FsTask fs_task)
+            public TaskItem(FsTask fs_task)
             {
                 Fs_task = fs_task;
             }
@@ -92,7 +92,7 @@ namespace WelviTro.FsFsdb
             ctr_task_list.Items.Clear();
             foreach (XmlElement xe in fsdb.Xdoc.SelectNodes("/Fs/FsCompetition/FsTasks/FsTask"))
             {
-                T t = new T(FsTask.Use(xe));
+                TaskItem t = new TaskItem(FsTask.Use(xe));
                 ctr_task_list.Items.Add(t);
                 if (t.TaskId == selectTaskId) ctr_task_list.SelectedItem = t;
             }
@@ -102,20 +102,20 @@ namespace WelviTro.FsFsdb
             ShowPilots(pilot_id);
         }
 
-        public T SelectedTask
+        public TaskItem SelectedTask
         {
-            get { return ctr_task_list.SelectedItem as T; }
+            get { return ctr_task_list.SelectedItem as TaskItem; }
         }
 
-        public T Task(int taskId)
+        public TaskItem Task(int taskId)
         {
-            return ctr_task_list.Items.Cast<T>().FirstOrDefault(t => t.TaskId == taskId)
-                ?? (_fsdb != null ? new T(FsTask.Use(_fsdb.XE_FsTask(taskId))) : null);
+            return ctr_task_list.Items.Cast<TaskItem>().FirstOrDefault(t => t.TaskId == taskId)
+                ?? (_fsdb != null ? new TaskItem(FsTask.Use(_fsdb.XE_FsTask(taskId))) : null);
         }
 
         public FsTaskDefinition GetTask(int taskId)
         {
-            T t = Task(taskId);
+            TaskItem t = Task(taskId);
             return t != null ? t.Fs_task.Td : null;
         }
 
@@ -132,7 +132,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         public void RemoveSelectedTask()
         {
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             if (t == null) return;
             XmlElement xe = _fsdb.XE_FsTask(t.TaskId);
             xe.ParentNode.RemoveChild(xe);
@@ -161,7 +161,7 @@ namespace WelviTro.FsFsdb
         {
             get
             {
-                T t = SelectedTask;
+                TaskItem t = SelectedTask;
                 if (t == null) return _fsdb == null ? "" : "No task";
                 List<TaskParticipant> tps = Pilots(t);
                 return string.Format("{0}: {1} pilots, {2} with flight data, {3} in goal, {4} not yet processed{5}",
@@ -178,7 +178,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         public void CheckTracklogs(bool all)
         {
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             if (t == null || _fsdb == null) return;
             XmlElement xe_task = _fsdb.XE_FsTask(t.TaskId);
             XmlElement xe_sf = (XmlElement)xe_task.SelectSingleNode("FsScoreFormula");
@@ -254,7 +254,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         public void ViewTracklogInFsFlight()
         {
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             if (_fs_flight_frm == null || t == null || t.Fs_task.Td == null) return;
             string folder = _fsdb.GetTaskPath(t.TaskId);
             _fs_flight_frm.UpdateTask(t.Fs_task, folder);
@@ -277,7 +277,7 @@ namespace WelviTro.FsFsdb
         #endregion FS Flight
 
         #region Pilots
-        private List<TaskParticipant> Pilots(T t)
+        private List<TaskParticipant> Pilots(TaskItem t)
         {
             List<TaskParticipant> tps;
             if (_task_lists.TryGetValue(t.TaskId, out tps)) return tps;
@@ -301,7 +301,7 @@ namespace WelviTro.FsFsdb
         private void ShowPilots(int select_pilot_id)
         {
             ctr_pilots.Rows.Clear();
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             _selected_task_id = t != null ? t.TaskId : 0;
             if (t == null || _fsdb == null) return;
             foreach (TaskParticipant tp in Pilots(t))
@@ -333,7 +333,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         private void SetFlightData()
         {
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             TaskParticipant tp = SelectedPilot;
             if (t == null || tp == null || t.Fs_task.Td == null) return;
             FrmSetDF dlg = new FrmSetDF(t.Fs_task.Td.TaskOpen);
@@ -351,7 +351,7 @@ namespace WelviTro.FsFsdb
 
         private void SetStatus(TaskParticipant.TaskStatus status)
         {
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             TaskParticipant tp = SelectedPilot;
             if (t == null || tp == null) return;
             if (status == TaskParticipant.TaskStatus.ABS) _fsdb.Task_Participant_FlightData_Set_ABS(t.TaskId, tp.ParticipantId, tp.Note);
@@ -365,7 +365,7 @@ namespace WelviTro.FsFsdb
         /// </summary>
         private void Penalty()
         {
-            T t = SelectedTask;
+            TaskItem t = SelectedTask;
             TaskParticipant tp = SelectedPilot;
             XmlElement xe_sf = t != null ? t.Fs_task.ScoringFormulaXML : null;
             if (tp == null || xe_sf == null) return;
@@ -376,7 +376,7 @@ namespace WelviTro.FsFsdb
             }
         }
 
-        private void Changed(T t)
+        private void Changed(TaskItem t)
         {
             t.Fs_task.MarkAsDirty();
             _task_lists.Remove(t.TaskId);

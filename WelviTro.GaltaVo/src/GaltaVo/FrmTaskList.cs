@@ -27,7 +27,7 @@ namespace WelviTro.GaltaVo
                 {
                     // Tasks whose IsDirty is true are left out, so they can never be returned by
                     // SelectedTasks.
-                    UcTasks.T task = new UcTasks.T(FsTask.Use(el));
+                    UcTasks.TaskItem task = new UcTasks.TaskItem(FsTask.Use(el));
                     if (task.Fs_task.IsDirty == false)
                     {
                         // The list is already sorted by the designer, so Add returns the sorted
@@ -83,7 +83,7 @@ namespace WelviTro.GaltaVo
             {
                 int[] selected_tasks = new int[ctr_tasks.SelectedItems.Count];
                 int i = 0;
-                foreach (UcTasks.T t in ctr_tasks.SelectedItems)
+                foreach (UcTasks.TaskItem t in ctr_tasks.SelectedItems)
                 {
                     selected_tasks[i++] = t.TaskId;
                 }
