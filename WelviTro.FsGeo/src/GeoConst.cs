@@ -299,10 +299,10 @@ namespace WelviTro.FsGeo
         public const double D38 = -3.0;
 
         /// <summary>
-        /// D39 is the WGS84 semi-minor axis in metres, a x (1 - f), from ellipsoidRadiusA and
+        /// The WGS84 semi-minor axis in metres, a x (1 - f), from ellipsoidRadiusA and
         /// ellipsoidFlatteningF.
         /// </summary>
-        public const double D39 = 6356752.314245179;
+        public const double ellipsoidRadiusB = 6356752.314245179;
         #endregion
     }
 }

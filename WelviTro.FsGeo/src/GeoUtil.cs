@@ -217,7 +217,7 @@ namespace WelviTro.FsGeo
         /// </summary>
         public static double DistanceWgs84Vincenty(Geopoint p1, Geopoint p2, double eps, int max_iter)
         {
-            double a = GeoConst.ellipsoidRadiusA, f = GeoConst.ellipsoidFlatteningF, b = GeoConst.D39;
+            double a = GeoConst.ellipsoidRadiusA, f = GeoConst.ellipsoidFlatteningF, b = GeoConst.ellipsoidRadiusB;
             double L = (p2.Deg_lon - p1.Deg_lon) * GeoConst.DEG2RAD;
             double U1 = Math.Atan((1 - f) * Math.Tan(p1.Deg_lat * GeoConst.DEG2RAD));
             double U2 = Math.Atan((1 - f) * Math.Tan(p2.Deg_lat * GeoConst.DEG2RAD));
@@ -270,7 +270,7 @@ namespace WelviTro.FsGeo
         /// </summary>
         public static Geopoint GeodeticDirectVincenty(Geopoint start, double bearing, double dist_m, double eps, int max_iter)
         {
-            double a = GeoConst.ellipsoidRadiusA, f = GeoConst.ellipsoidFlatteningF, b = GeoConst.D39;
+            double a = GeoConst.ellipsoidRadiusA, f = GeoConst.ellipsoidFlatteningF, b = GeoConst.ellipsoidRadiusB;
             double alpha1 = bearing * GeoConst.DEG2RAD;
             double sinAlpha1 = Math.Sin(alpha1), cosAlpha1 = Math.Cos(alpha1);
             double tanU1 = (1 - f) * Math.Tan(start.Deg_lat * GeoConst.DEG2RAD);
