@@ -127,7 +127,7 @@ namespace WelviTro.FsAirspaces
         {
             // Converts nautical miles to whole metres before building the circle, e.g. 2.5 NM
             // gives (int)4630.0 = 4630 m; the fraction of a metre is dropped.
-            Geopoint[] arrDP = GeoUtil.CalcCircleUTM(gp, (int)(r_nm * 1852.0), 0, 360, 60);
+            Geopoint[] arrDP = GeoUtil.CalcCircleUTM(gp, (int)(r_nm * GeoConst.NAUTICAL_MILE), 0, 360, 60);
             _dp.AddRange(arrDP);
             RecalcBoundingBox();
         }

@@ -307,7 +307,7 @@ namespace WelviTro.FsGeo
 
             // Step 2 
             double longAspect =
-                Math.Cos(aspectLatitude * Math.PI / 180.0) * metersPerDegreeLatitude;
+                Math.Cos(aspectLatitude * GeoConst.DEG2RAD) * metersPerDegreeLatitude;
 
             // Spans are taken before either branch changes the edges; both branches use these old
             // values to keep the centre.
@@ -658,7 +658,7 @@ namespace WelviTro.FsGeo
             // wider in degrees away from the equator. E.g. 1000 m at latitude 60: 0.009 degrees of
             // latitude, 0.018 degrees of longitude.
             double longAspect =
-                    Math.Cos(gp.Deg_lat * Math.PI / 180.0) * metersPerDegreeLatitude;
+                    Math.Cos(gp.Deg_lat * GeoConst.DEG2RAD) * metersPerDegreeLatitude;
             double latDist = radius / metersPerDegreeLatitude;
             double longDist = radius / longAspect;
             Geopoint topLeftD2 = new Geopoint(gp.Deg_lon - longDist, gp.Deg_lat + latDist);

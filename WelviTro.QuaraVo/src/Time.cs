@@ -92,7 +92,7 @@ namespace WelviTro.QuaraVo
             {
                 // Ticks are 100 ns, so there are 10,000,000 per second. The count starts at year
                 // 1, not the Unix epoch.
-                return _utc_time.Ticks / 10000000;
+                return _utc_time.Ticks / TimeSpan.TicksPerSecond;
             }
         }
 

@@ -270,7 +270,7 @@ namespace WelviTro.FsFsdb {
         xe_FsCompetition.SetAttribute("location", this.ctr_location.Text);
         xe_FsCompetition.SetAttribute("from", System.DateTime.Parse(ctr_from.Text).ToString("yyyy-MM-dd"));
         xe_FsCompetition.SetAttribute("to", System.DateTime.Parse(ctr_to.Text).ToString("yyyy-MM-dd"));
-        xe_FsCompetition.SetAttribute("utc_offset", ctr_utc_offset.Text.ToString(nfi));
+        xe_FsCompetition.SetAttribute("utc_offset", ctr_utc_offset.Text);
         xe_FsCompetition.SetAttribute("discipline", discipline);
         xe_FsCompetition.SetAttribute("waypoints_file", _waypointsFile);
 

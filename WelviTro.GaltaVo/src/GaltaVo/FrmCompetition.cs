@@ -205,7 +205,7 @@ namespace WelviTro.GaltaVo {
 				xe_competition.SetAttribute("location", ctr_location.Text);
 				xe_competition.SetAttribute("from", System.DateTime.Parse(ctr_from.Text).ToString("yyyy-MM-dd"));
 				xe_competition.SetAttribute("to", System.DateTime.Parse(ctr_to.Text).ToString("yyyy-MM-dd"));
-				xe_competition.SetAttribute("utc_offset", ctr_utc_offset.Text.ToString(nfi));
+				xe_competition.SetAttribute("utc_offset", ctr_utc_offset.Text);
 				xe_competition.SetAttribute("discipline", discipline);
 				// Converts the percentage back to a fraction: 20 becomes 0.2. The invariant format
 				// keeps a '.' decimal separator whatever the user's locale.
