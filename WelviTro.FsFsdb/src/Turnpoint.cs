@@ -56,7 +56,20 @@ namespace WelviTro.FsFsdb
 		public int Radius
 		{
 			get { return _radius; }
-			set { this._radius = value; this._circlepoints = this._radius <= 0 ? new Geopoint[] { new Geopoint(this._geopoint.Deg_lon, this._geopoint.Deg_lat) } : GeoUtil.CalcCircleUTM(this._geopoint, this._radius, 0.0, 360.0, 60); }
+			set
+			{
+				this._radius = value;
+				// A radius of zero or less gives a single centre point, not a ring. Otherwise the
+				// circle is built from the centre, radius, a 0 to 360 degree span and 60.
+				if (this._radius <= 0)
+				{
+					this._circlepoints = new Geopoint[] { new Geopoint(this._geopoint.Deg_lon, this._geopoint.Deg_lat) };
+				}
+				else
+				{
+					this._circlepoints = GeoUtil.CalcCircleUTM(this._geopoint, this._radius, 0.0, 360.0, 60);
+				}
+			}
 		}
 
 		public short Altitude
@@ -96,19 +109,9 @@ namespace WelviTro.FsFsdb
 			this._geopoint = gp;
 			this._open = open;
 			this._close = close;
-			this._radius = radius;
 
 			if (this._geopoint == null) { throw new ApplicationException("Must have a point."); }
-			// A radius of zero or less gives a single centre point, not a ring. Otherwise the
-			// circle is built from the centre, radius, a 0 to 360 degree span and 60.
-			if (this._radius <= 0)
-			{
-				this._circlepoints = new Geopoint[] { new Geopoint(this._geopoint.Deg_lon, this._geopoint.Deg_lat) };
-			}
-			else
-			{
-				this._circlepoints = GeoUtil.CalcCircleUTM(this._geopoint, this._radius, 0.0, 360.0, 60);
-			}
+			this.Radius = radius;
 		}
 
 		public Turnpoint Copy()
