@@ -222,7 +222,7 @@ namespace WelviTro.FsTaskFlight
 						FindValidTpCrossings();
 						// Max_time_en_route_from_tp_no is a 1-based turnpoint number, so it is
 						// reduced by one to index the crossings.
-						if (_crossings[_task_definition.Max_time_en_route_from_tp_no - 1] != null)
+						if (_crossings != null && _crossings[_task_definition.Max_time_en_route_from_tp_no - 1] != null)
 						{
 							QuaraVo.Time start, end;
 							FsFsdb.Fsdb.GetCalculatedSsAndEs(_crossings[_task_definition.Max_time_en_route_from_tp_no - 1].Time, null, _task_definition.StartGates.ToArray(), (double)_sfg.Jump_the_gun_factor, out start, out end);
@@ -275,7 +275,7 @@ namespace WelviTro.FsTaskFlight
 		private int CountValidCrossings()
 		{
 			int idx = 0;
-			for (; idx < _crossings.Length; ++idx)
+			for (; _crossings != null && idx < _crossings.Length; ++idx)
 			{
 				if (_crossings[idx] == null)
 				{
@@ -332,11 +332,13 @@ namespace WelviTro.FsTaskFlight
 		
 			idx--;
 
-			// The first 10 points from here are always kept, whatever their speed.
+			// The first 10 points from here are always kept, whatever their speed, and the checks
+			// below go on after them.
 			for (int c = idx; c < idx + 10 && c < _tracklog.Points.Length; c++)
 			{
 				filtered_points.Add(_tracklog.Points[c]);
 			}
+			idx = Math.Min(idx + 10, _tracklog.Points.Length);
 
 			// Getting closer than 3 km from tp 1?
 			while (idx < _tracklog.Points.Length && FsGeo.GeoUtil.Distance(_tracklog.Points[idx], _task_definition.Turnpoints[0].Geopoint) < 3000)
@@ -699,8 +701,9 @@ namespace WelviTro.FsTaskFlight
 
 		/// <summary>
 		/// Interpolates where segment p0→p1 meets the end-of-speed-section cone. It returns an
-		/// enter crossing with an estimated time, position and altitude. The altitude source
-		/// follows the score formula, in the same order as in FindTpCrossings.
+		/// enter crossing with an estimated time, position and altitude, or null when no position
+		/// is found. The altitude source follows the score formula, in the same order as in
+		/// FindTpCrossings.
 		/// </summary>
 		private Crossing GetCESS_crossing(int tracklog_point_idx, FsGeo.Geopoint p0, FsGeo.Geopoint p1, double dist_p0_to_goal, double dist_p1_to_goal, FsFsdb.Turnpoint tp, double ess_incline_ratio)
 		{
@@ -757,6 +760,11 @@ namespace WelviTro.FsTaskFlight
 			DateTime cross_utc_time = p1.Time.Utc_time - System.TimeSpan.FromTicks((long) (rel_time * (p1.Time.Utc_time - p0.Time.Utc_time).Ticks));
 
 			result.CrossingPoint = FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p1, alt_bel_ess);
+			// As for a cylinder, the shortcut is null when a fix lies inside the circle; it is
+			// retried at p0 and then at p1, and without a point the cylinder check is used.
+			if (result.CrossingPoint == null) result.CrossingPoint = FsGeo.Alhazen.WptShortcut(p0, tp.Geopoint, p0, alt_bel_ess);
+			if (result.CrossingPoint == null) result.CrossingPoint = FsGeo.Alhazen.WptShortcut(p1, tp.Geopoint, p1, alt_bel_ess);
+			if (result.CrossingPoint == null) return null;
 			result.CrossingPoint.GpsAltitude = (short) ess_alt;
 			result.CrossingPoint.Time = new QuaraVo.Time(cross_utc_time);
 			result.CrossingPoint.Time.Utc_offset = tp.Open.Utc_offset;
@@ -1221,7 +1229,7 @@ if (c.CrossingPoint != null) { c.CrossingPoint.Time = c.Time; c.CrossingPoint.Gp
 			}
 
 			#region find crossing_point of last tp for flown task	
-			int no_of_crossings = this._crossings.Length;
+			int no_of_crossings = this._crossings == null ? 0 : this._crossings.Length;
 			int crossing_idx = 0;
 			for (; crossing_idx < no_of_crossings; crossing_idx++)
 			{

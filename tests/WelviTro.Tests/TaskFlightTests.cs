@@ -1,6 +1,7 @@
 namespace WelviTro.Tests
 {
     using System;
+    using System.Linq;
     using System.Xml;
     using WelviTro.FsFsdb;
     using WelviTro.FsTaskFlight;
@@ -8,12 +9,14 @@ namespace WelviTro.Tests
 
     public class TaskFlightTests
     {
-        static Flight Evaluate( string igc, out FsTaskDefinition td )
+        static Flight Evaluate( string igc, out FsTaskDefinition td, string formula = null, double jump_the_gun_max = 0, int en_route_from_tp_no = 0, bool use_filter = true )
         {
-            td = FsTaskDefinition.Create( TaskBuilder.Element( TaskBuilder.TaskDefinition( 1, 3, false, TaskBuilder.Triangle, "12:00" ) ), (XmlElement)null );
+            td = FsTaskDefinition.Create( TaskBuilder.Element( TaskBuilder.TaskDefinition( 1, 3, false, TaskBuilder.Triangle, "12:00" ) ), formula == null ? null : TaskBuilder.Element( formula ) );
+            td.Max_time_en_route = TimeSpan.FromHours( 4 );
+            td.Max_time_en_route_from_tp_no = en_route_from_tp_no;
             FsTaskState ts = new FsTaskState( TaskBuilder.Element( "<FsTaskState/>" ) );
             Tracklog tl = Tracklog.ParseLog( igc );
-            return new Flight( td, ts, tl, true, false, 0.005, 0, true );
+            return new Flight( td, ts, tl, use_filter, false, 0.005, jump_the_gun_max, true );
         }
 
         [Fact]
@@ -26,6 +29,27 @@ namespace WelviTro.Tests
             DateTime t0 = new DateTime( 2024, 7, 1, 10, 0, 0 );
             Assert.Equal( 75, ( f.StartOfSpeedSectionTime.Utc_time - t0 ).TotalSeconds, 2.0 );
             Assert.Equal( 1940.3, ( f.EndOfSpeedSectionTime.Utc_time - t0 ).TotalSeconds, 2.0 );
+            // the fixes near launch are kept once each
+            Assert.Equal( f.Tracklog.Points.Length, f.Tracklog.Points.Select( p => p.Time.Utc_time ).Distinct().Count() );
+
+            // over a conical ESS (ratio 5.1, base at 421 m), reached at 1000 m 2953 m from the centre
+            f = Evaluate( TaskBuilder.Igc(), out td, "<FsScoreFormula use_cess=\"1\" ess_incline_ratio=\"5.1\"/>" );
+            Assert.Equal( 1684.7, ( f.EndOfSpeedSectionTime.Utc_time - t0 ).TotalSeconds, 2.0 );
+        }
+
+        [Fact]
+        public void Flight_of_one_fix_has_no_distance()
+        {
+            FsTaskDefinition td;
+            string igc = string.Join( "\r\n", TaskBuilder.Igc().Split( new[] { "\r\n" }, StringSplitOptions.None ).Take( 3 ) );
+            // filtered to no fix, with a time limit and a jump-the-gun allowance
+            Flight f = Evaluate( igc, out td, null, 60, 1 );
+            Assert.Empty( f.Tracklog.Points );
+            Assert.False( f.ReachedGoal );
+            Assert.Equal( 0, f.Distance );
+            f = Evaluate( igc, out td, null, 0, 0, false );
+            Assert.Single( f.Tracklog.Points );
+            Assert.Equal( 0, f.Distance );
         }
 
         [Fact]
