@@ -98,6 +98,11 @@ namespace WelviTro.Tests
             Assert.Contains( "Test Open", frm.Text );
             Assert.Equal( 1, frm.ctr_UcTasks.SelectedTask.TaskId );
             Assert.True( File.Exists( Path.Combine( _dir, "templates", "Task result.tkr.xsl" ) ) );
+            // loading a competition of an unknown formula, cancelled, leaves this one current
+            string unknown = Path.Combine( _dir, "unknown.fsdb" );
+            File.WriteAllText( unknown, File.ReadAllText( path ).Replace( "GAP2025", "GAP1999" ) );
+            using ( Dialogs.Answer( f => DialogResult.Cancel ) ) Call( frm, "OpenComp", unknown );
+            Assert.Equal( path, Db( frm ).Fsdb_path );
 
             ( (TabControl)frm.Controls.Find( "tabControl", true )[0] ).SelectedIndex = 1;
             using ( Answer( f => { if ( f is FrmParticipant ) Dialogs.Find<TextBox>( f, "ctr_Name" ).Text = "New Pilot"; } ) )

@@ -64,16 +64,19 @@ namespace WelviTro.FsFsdb
                 file_path = ofd.FileName;
             }
 
+            Fsdb previous_fsdb = _fsdb;
             _fsdb = Fsdb.Open(file_path);
             _fsdb.Fsdb_changed += _fsdb_Fsdb_changed;
 
             ctr_close.Enabled = false;
             ctr_close.Visible = false;
 
-            // A formula mismatch the user cancels leaves the database opened and the event
-            // attached but the UI not initialised.
+            // A formula mismatch the user cancels drops the opened database, and the competition
+            // shown before stays current.
             if (checkScoringFormula() == false)
             {
+                _fsdb.Fsdb_changed -= _fsdb_Fsdb_changed;
+                _fsdb = previous_fsdb;
                 return false;
             }
             
@@ -928,7 +931,7 @@ namespace WelviTro.FsFsdb
                 // The resultId is set before results are removed so that RemoveResultsFromTask
                 // sees it; when a result with this id already exists the task is not forced to
                 // rescore.
-                if (is_new && !string.IsNullOrEmpty(resultId))
+                if (!string.IsNullOrEmpty(resultId))
                 {
                     // Set resultId.
                     // It is important to set resultId first, since then RemoveResultsFromTask()
