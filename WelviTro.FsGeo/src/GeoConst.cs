@@ -10,10 +10,10 @@ namespace WelviTro.FsGeo
         /// <summary>
         /// The date from which GPS (GNSS) begins to reckon time, 
         /// in ticks = (10.000.000 ticks per second). The
-        /// GPS epoch is the number of ticks that have passed since
-        /// 1 January, 1980 at 00:00:00 UTC.
+        /// GPS epoch is the number of ticks that have passed from
+        /// 1 January 0001 to 6 January, 1980 at 00:00:00 UTC.
         /// </summary>
-        public const long GPS_EPOCH = 62766662400L;
+        public const long GPS_EPOCH = 624515616000000000L;
 
         /// <summary>
         /// ticks per second
