@@ -2,7 +2,6 @@ namespace WelviTro.Tests
 {
     using System;
     using System.Linq;
-    using System.Xml;
     using WelviTro.FsFsdb;
     using WelviTro.FsTaskFlight;
     using Xunit;
